@@ -1,0 +1,1 @@
+public enum SnowGiantState {Idle, Walk, Rotating, PreJump, Jump, PostJump, Landing, Attack, PostAttack, Deffend, Die}

@@ -1,0 +1,1 @@
+public enum FishState {Idle, Walk, Rotate}

@@ -1,0 +1,1 @@
+public enum AttackState {Init, Pre, Attack, Post}

@@ -1,0 +1,1 @@
+public enum State {Idle, Walk, Rotate, Attack, Deffend}

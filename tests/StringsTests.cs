@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class StringsTests {
+	[Fact]
+	public void AwakeGivesEnglishByDefaultAndChineseForAChineseSystem () {
+		Host.Reset();
+		new GameObject("Strings").AddComponent<MyString>();
+		Host.Step();
+		Assert.Equal("Play", MyString.STRING92);
+		Assert.Equal("Start!", MyString.STRING14);
+
+		Host.Reset();
+		Host.SetLanguage(SystemLanguage.Chinese);
+		new GameObject("Strings").AddComponent<MyString>();
+		Host.Step();
+		Assert.Equal("开始", MyString.STRING92);
+		Assert.Equal(MyLanguage.Chinese, MyString.LANGUAGE);
+	}
+}
