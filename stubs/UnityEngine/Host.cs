@@ -146,7 +146,7 @@ namespace UnityEngine {
 			object[] args = new object[ps.Length];
 			if (ps.Length == 1) args[0] = value is IConvertible && ps[0].ParameterType.IsPrimitive ? Convert.ChangeType(value, ps[0].ParameterType) : value;
 			try { return m.Invoke(target, args); }
-			catch (TargetInvocationException e) { Error(target.GetType().Name + "." + m.Name + ": " + e.InnerException); return null; }
+			catch (TargetInvocationException e) { Error(target.GetType().Name + "." + m.Name + ": " + Describe(e.InnerException)); return null; }
 		}
 		internal static bool Message(MonoBehaviour target, string name, object value) {
 			MethodInfo m = Method(target.GetType(), name);
@@ -160,6 +160,7 @@ namespace UnityEngine {
 			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && !c.destroyed) received |= Message((MonoBehaviour)c, name, value);
 			if (!received && requireReceiver) Error("SendMessage " + name + " has no receiver on " + go.name);
 		}
+		static string Describe(Exception e) { string[] lines = e.ToString().Split('\n'); return lines[0] + (lines.Length > 1 ? lines[1] : ""); }
 		internal static void Error(string message) { Errors.Add(message); Console.Error.WriteLine(message); }
 
 		internal static Type FindType(string name) {
@@ -182,7 +183,7 @@ namespace UnityEngine {
 		static void Resume(Coroutine co) {
 			bool more;
 			try { more = co.routine.MoveNext(); }
-			catch (Exception e) { Error(co.owner.GetType().Name + " coroutine: " + e); more = false; }
+			catch (Exception e) { Error(co.owner.GetType().Name + " coroutine: " + Describe(e)); more = false; }
 			co.waitFor = null; co.endOfFrame = false; co.until = 0; co.frame = Time.frameCount;
 			if (!more) { co.done = true; return; }
 			object current = co.routine.Current;

@@ -37,7 +37,8 @@ namespace UnityEngine {
 		}
 		public virtual bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 			hitInfo = new RaycastHit();
-			Vector3 min = Min(), max = Max();
+			Vector3 min = Min(), max = Max(), o0 = ray.origin;
+			if (o0.x > min.x && o0.x < max.x && o0.y > min.y && o0.y < max.y && o0.z > min.z && o0.z < max.z) return false;
 			float near = 0, far = distance;
 			for (int axis = 0; axis < 3; axis++) {
 				float o = axis == 0 ? ray.origin.x : axis == 1 ? ray.origin.y : ray.origin.z;
@@ -77,10 +78,10 @@ namespace UnityEngine {
 			hitInfo = new RaycastHit();
 			Vector3 m = ray.origin - Center();
 			float b = Vector3.Dot(m, ray.direction), c = Vector3.Dot(m, m) - Radius() * Radius();
-			if (c > 0 && b > 0) return false;
+			if (c <= 0 || b > 0) return false;
 			float disc = b * b - c;
 			if (disc < 0) return false;
-			float t = Mathf.Max(0, -b - Mathf.Sqrt(disc));
+			float t = -b - Mathf.Sqrt(disc);
 			if (t > distance) return false;
 			hitInfo = new RaycastHit { collider = this, distance = t, point = ray.GetPoint(t) };
 			return true;
