@@ -80,7 +80,7 @@ namespace UnityEngine {
 			return found;
 		}
 
-		internal static void Destroy(Object obj) { if (!doomed.Contains(obj)) doomed.Add(obj); }
+		internal static void Destroy(Object obj) { if (!doomed.Exists(o => ReferenceEquals(o, obj))) doomed.Add(obj); }
 		static void Kill(GameObject go) {
 			if (go.destroyed) return;
 			foreach (Component c in go.components.ToArray()) Kill(c);
@@ -114,8 +114,8 @@ namespace UnityEngine {
 			while (doomed.Count > 0) {
 				Object o = doomed[0];
 				doomed.RemoveAt(0);
-				if (o is GameObject) { Kill((GameObject)o); scene.Remove((GameObject)o); }
-				else if (o is Component) { Kill((Component)o); ((Component)o).go.components.Remove((Component)o); }
+				if (o is GameObject) Kill((GameObject)o);
+				else if (o is Component) { Kill((Component)o); ((Component)o).go.components.RemoveAll(c => ReferenceEquals(c, o)); }
 			}
 			scene.RemoveAll(go => go.destroyed);
 			if (pendingLevel != null) LoadPending();
