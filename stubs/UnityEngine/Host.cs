@@ -59,7 +59,8 @@ namespace UnityEngine {
 		static void LoadPending() {
 			string level = pendingLevel;
 			pendingLevel = null;
-			foreach (GameObject go in scene.ToArray()) if (!go.transform.root.gameObject.keep) { Kill(go); scene.Remove(go); }
+			foreach (GameObject go in scene.ToArray()) if (!go.transform.root.gameObject.keep) Kill(go);
+			scene.RemoveAll(go => go.destroyed);
 			touching.Clear();
 			Application.loadedLevelName = level;
 			Application.loadedLevel = levels.IndexOf(level);
