@@ -71,6 +71,18 @@ public static class Rig {
 		return page;
 	}
 
+	// the touch HUD of a mobile level (control 1, 2): the two pads, their left/right and jump buttons and pause, laid out by TouchButtons
+	public static TouchButtons Pads() {
+		TouchButtons touch = new GameObject("Touch Buttons").AddComponent<TouchButtons>();
+		touch.space = 0.1f;
+		Item("Left Pad", 0, 0).gameObject.AddComponent<Joystick>();
+		Item("Right Pad", 1, 0).gameObject.AddComponent<Joystick>();
+		touch.leftLeft = Item("Left Left", 0, 0); touch.leftRight = Item("Left Right", 0, 0); touch.leftJump = Item("Left Jump", 0, 0);
+		touch.rightLeft = Item("Right Left", 1, 0); touch.rightRight = Item("Right Right", 1, 0); touch.rightJump = Item("Right Jump", 1, 0);
+		Item("Pause", 1, 1);
+		return touch;
+	}
+
 	// a level's player, HUD and main camera; the player stands on a ground block at the origin
 	public static Level Level(int control = 0, string menuLevel = "world") {
 		PlayerPrefs.SetInt("control", control);
@@ -79,8 +91,8 @@ public static class Rig {
 		new GameObject("Strings").AddComponent<MyString>();
 		Block("Ground", "Ground", new Vector3(0, -0.5f, 0), new Vector3(1, 1, 40));
 
-		GameObject cam = Object("Main Camera", new Vector3(-10, 1, 0), "MainCamera");
-		cam.transform.rotation = Quaternion.Euler(0, 90, 0);
+		GameObject cam = Object("Main Camera", new Vector3(10, 1, 0), "MainCamera");
+		cam.transform.rotation = Quaternion.Euler(0, -90, 0);
 		cam.AddComponent<Camera>();
 		l.camera = cam.AddComponent<MainCameraScript>();
 
@@ -99,6 +111,7 @@ public static class Rig {
 		l.switcher.energy = l.energy; l.switcher.energy2 = l.energy2;
 		l.switcher.energyTex = l.energy2.guiTexture; l.switcher.energy2Tex = l.energy2.guiTexture;
 		l.switcher.laser = Texture("laser"); l.switcher.rocket = Texture("rocket"); l.switcher.flame = Texture("flame");
+		if (control > 0) Pads();
 
 		l.player = Block("Player", "Player", new Vector3(0, 0.5f, 0), new Vector3(0.5f, 1, 0.5f));
 		l.arm = Object("left_arm", new Vector3(0, 0.8f, 0));

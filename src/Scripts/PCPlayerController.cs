@@ -1,8 +1,8 @@
 using UnityEngine;
 
 [System.Serializable]
-public class PCPlayerController : MonoBehaviour {
-	public virtual bool IsGrounded () {
-		return false;
+public class PCPlayerController : PlayerController {
+	public virtual void Update () {
+		Move(Input.GetAxis("Horizontal"), Input.GetButtonDown("Jump"), Input.GetButton("Jump"));
 	}
 }

@@ -26,12 +26,12 @@ public class PlayerControl : MonoBehaviour {
 		if(Health.HEALTH <= 0) {
 			GameObject.Instantiate(explode, transform.position, transform.rotation);
 			
-			// destroy player
-			GameObject.Destroy(this.gameObject);
 			yield return new WaitForSeconds(2);
 			
 			// instantiate endpage
 			GameObject.Instantiate(endPage, new Vector3(0, 0, 0), Quaternion.identity);
+			// destroy player
+			GameObject.Destroy(this.gameObject);
 		}
 	}
 	

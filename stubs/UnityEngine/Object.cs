@@ -40,12 +40,14 @@ namespace UnityEngine {
 			return map[original];
 		}
 
+		// as Unity's serialization does: references into the original's hierarchy point at the clone, null strings become ""
 		static void Remap(Component c, Dictionary<Object, Object> map) {
 			for (Type t = c.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					object v = f.GetValue(c);
 					Object target;
-					if (v is Object && map.TryGetValue((Object)v, out target)) f.SetValue(c, target);
+					if (f.FieldType == typeof(string) && v == null && f.IsPublic && !f.IsNotSerialized) f.SetValue(c, "");
+					else if (v is Object && map.TryGetValue((Object)v, out target)) f.SetValue(c, target);
 					else if (v is Object[]) {
 						Object[] items = (Object[])((Object[])v).Clone();
 						for (int i = 0; i < items.Length; i++) if (items[i] != null && map.TryGetValue(items[i], out target)) items[i] = target;
@@ -69,6 +71,7 @@ namespace UnityEngine {
 		internal int order;
 		Transform trans;
 		public string tag = "Untagged";
+		public int layer;
 
 		public GameObject() : this("New Game Object") {}
 		public GameObject(string name) {
@@ -134,7 +137,7 @@ namespace UnityEngine {
 
 		internal GameObject CloneTree(Transform parent, Dictionary<Object, Object> map) {
 			GameObject clone = new GameObject(name, true);
-			clone.tag = tag; clone.activeSelf = activeSelf;
+			clone.tag = tag; clone.activeSelf = activeSelf; clone.layer = layer;
 			map[this] = clone;
 			foreach (Component c in components) {
 				if (c.destroyed) continue;
