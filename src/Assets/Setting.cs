@@ -18,7 +18,8 @@ public class Setting : MonoBehaviour{
 		}
 		
 		UpdateControlText();
-		UpdateSounds();
+		AudioListener.volume=PlayerPrefs.GetInt("sounds",100);
+		UpdateSoundsText(PlayerPrefs.GetInt("sounds",100));
 	}
 	
 	public virtual void Update (){

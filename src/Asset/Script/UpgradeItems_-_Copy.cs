@@ -198,6 +198,14 @@ public class UpgradeItems1 : MonoBehaviour
 	
 	public virtual void Update () 
 	{
+		CheckMouse();
+		GUITexture[] icons = {guiIcon1, guiIcon2, guiIcon3, guiIcon4, guiIcon5, guiIcon6};
+		for (int i = 0; i < icons.Length; i++)
+			if (Input.GetMouseButtonDown(0) && icons[i].HitTest(Input.mousePosition))
+			{
+				index = i;
+				guiSelected.pixelInset = icons[i].pixelInset;
+			}
 		
 		
 	}

@@ -70,8 +70,8 @@ public class PausePage : MonoBehaviour
 		this.weapon1 = PlayerPrefs.GetInt("weapon1", 1);
 		this.weapon2 = PlayerPrefs.GetInt("weapon2", 0);
 		this.textMainMenu.text = MyString.STRING105;
-		this.textRestart.text = MyString.STRING104;
-		this.textResume.text = MyString.STRING103;
+		this.textRestart.text = MyString.STRING103;
+		this.textResume.text = MyString.STRING104;
 		this.textWeapon.text = MyString.STRING102_1;
 		if (Screen.dpi <= 300)
 		{
@@ -185,7 +185,7 @@ public class PausePage : MonoBehaviour
 	public virtual void Start()
 	{
 		GameObject gameObject = GameObject.Find("Switch Weapon");
-		this.switchWeapon = (WeaponSwitcher)gameObject.GetComponent("SwitchWeapon");
+		this.switchWeapon = (WeaponSwitcher)gameObject.GetComponent("WeaponSwitcher");
 		GameObject gameObject2 = GameObject.FindWithTag("Player");
 		this.playerShootControl = (PlayerShootControl)gameObject2.GetComponent("PlayerShootControl");
 	}
@@ -249,9 +249,9 @@ public class PausePage : MonoBehaviour
 		float num6 = (float)num2 / 2f;
 		GUI.BeginGroup(new Rect(num3 - num5, num4 - num6, num, num2));
 		GUI.Box(new Rect(0f, 0f, num, num2), string.Empty);
-		GUI.Label(new Rect(8f, 8f, 120f, 33f), MyString.STRING75);
+		GUI.Label(new Rect(8f, 8f, 120f, 33f), MyString.STRING68);
 		GUI.DrawTexture(new Rect(10f, 60f, 120f, 120f), this.getIcon(this.weapon1));
-		GUI.Label(new Rect(8f, 162f, 120f, 33f), MyString.STRING85);
+		GUI.Label(new Rect(8f, 162f, 120f, 33f), MyString.STRING69);
 		GUI.DrawTexture(new Rect(10f, 220f, 120f, 120f), this.getIcon(this.weapon2));
 		GUI.Label(new Rect(10f, 350f, 560f, 80f), MyString.STRING76);
 		if (this.weapon2 != 0)
@@ -291,9 +291,9 @@ public class PausePage : MonoBehaviour
 		float num6 = (float)num2 / 2f;
 		GUI.BeginGroup(new Rect(num3 - num5, num4 - num6, num, num2));
 		GUI.Box(new Rect(0f, 0f, num, num2), string.Empty);
-		GUI.Label(new Rect(10f, 10f, 60f, 20f), MyString.STRING75);
+		GUI.Label(new Rect(10f, 10f, 60f, 20f), MyString.STRING68);
 		GUI.DrawTexture(new Rect(10f, 30f, 60f, 60f), this.getIcon(this.weapon1));
-		GUI.Label(new Rect(10f, 100f, 60f, 20f), MyString.STRING85);
+		GUI.Label(new Rect(10f, 100f, 60f, 20f), MyString.STRING69);
 		GUI.DrawTexture(new Rect(10f, 120f, 60f, 60f), this.getIcon(this.weapon2));
 		GUI.Label(new Rect(10f, 190f, 280f, 40f), MyString.STRING76);
 		if (this.weapon2 != 0)

@@ -198,6 +198,11 @@ public class World : MonoBehaviour
 					start.texture = btnDisabled;
 					storyScript.disabled = true;
 				}
+				else
+				{
+					start.texture = btnNormal;
+					storyScript.disabled = false;
+				}
 
 				selectedWorld = 2;
 				storyScript.storyIndex = selectedWorld;

@@ -62,6 +62,7 @@ public class UpgradeItems : MonoBehaviour
     }
     public virtual void Update()
     {
+        CheckMouse();
     }
 
     public virtual System.Collections.IEnumerator UpdateStatus(int state) {
