@@ -107,6 +107,8 @@ public class Boss1Update : MonoBehaviour
 		animation.Play("idle");
 		positions[0]=transform.position;
 		player=GameObject.FindGameObjectWithTag("Player").transform;
+		lineRenderer=(LineRenderer)gameObject.GetComponent("LineRenderer");
+		fullHealth=health;
 	}
 
 
