@@ -107,7 +107,9 @@ namespace UnityEngine {
 		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return Hits(ray, distance).ToArray(); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction) { return RaycastAll(new Ray(origin, direction), Mathf.Infinity); }
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) {
-			return Raycast(new Ray(start, end - start), out hitInfo, Vector3.Distance(start, end));
+			List<RaycastHit> hits = Hits(new Ray(start, end - start), Vector3.Distance(start, end)).FindAll(h => (layerMask & 1 << h.collider.gameObject.layer) != 0);
+			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
+			return hits.Count > 0;
 		}
 		public static Collider[] OverlapSphere(Vector3 position, float radius) {
 			return Host.FindAll<Collider>().FindAll(c => c.enabled && Vector3.Distance(c.ClosestPointOnBounds(position), position) <= radius).ToArray();

@@ -92,7 +92,7 @@ public class DragonflyUpdate : MonoBehaviour {
 		while (i < objects.Length) {
 			var obj = objects[i];
 			if (obj.tag == "Weapon") {
-				var distance = transform.position.z - obj.transform.position.z;
+				var distance = Mathf.Abs(transform.position.z - obj.transform.position.z);
 				var fireDest = obj.transform.position + distance * obj.transform.forward;
 				if (fireDest.y > transform.position.y)
 					isUp = false;
