@@ -42,8 +42,7 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
-		public static bool echo;
-		public static void Log(object message) { if (echo) Console.WriteLine(message); }
+		public static void Log(object message) {}
 	}
 
 	public static class Screen {
@@ -117,13 +116,7 @@ namespace UnityEngine {
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
-		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
-		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() {}
 	}
 
 	public static class Handheld {
@@ -142,9 +135,7 @@ namespace UnityEngine {
 	public class AudioClip : Object {}
 	public class Material : Object {
 		public Color color = Color.white;
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		public Color GetColor(string propertyName) { Color c; return propertyName == "_Color" ? color : colors.TryGetValue(propertyName, out c) ? c : Color.black; }
-		public void SetColor(string propertyName, Color value) { if (propertyName == "_Color") color = value; else colors[propertyName] = value; }
+		public Color GetColor(string propertyName) { return propertyName == "_Color" ? color : Color.black; }
 	}
 
 	public class Renderer : Component {
@@ -179,11 +170,10 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public bool loop, isPlaying;
-		public static readonly List<AudioClip> clipsPlayed = new List<AudioClip>();
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { clipsPlayed.Add(clip); }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {}
 	}
 
 	public class ControllerColliderHit {

@@ -180,7 +180,6 @@ namespace UnityEngine {
 			Resume(co);
 			return co;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner) { foreach (Coroutine co in routines) if (co.owner == (object)owner) co.done = true; }
 		static void Resume(Coroutine co) {
 			bool more;
 			try { more = co.routine.MoveNext(); }

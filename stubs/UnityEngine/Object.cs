@@ -194,7 +194,6 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(string methodName, object value) {
 			return StartCoroutine((IEnumerator)Host.Call(this, Host.Method(GetType(), methodName), value));
 		}
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Invoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Host.CancelInvoke(this, null); }
@@ -211,12 +210,7 @@ namespace UnityEngine {
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public Transform Find(string name) {
-			foreach (Transform c in children) if (c.name == name) return c;
-			return null;
-		}
 
 		public void SetParent(Transform value) {
 			Vector3 p = position; Quaternion r = rotation;
@@ -249,8 +243,6 @@ namespace UnityEngine {
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public void Translate(Vector3 translation) { position += rotation * translation; }
 		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
