@@ -81,9 +81,8 @@ namespace UnityEngine {
 			List<Touch> next = new List<Touch>();
 			foreach (Touch t in touches) if (!fingers.ContainsKey(t.fingerId) && t.phase != TouchPhase.Ended) next.Add(new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Ended });
 			foreach (KeyValuePair<int, Vector2> f in fingers) {
-				Touch old = touches.Find(t => t.fingerId == f.Key && t.phase != TouchPhase.Ended);
-				bool known = touches.Exists(t => t.fingerId == f.Key && t.phase != TouchPhase.Ended);
-				next.Add(new Touch { fingerId = f.Key, position = f.Value, phase = !known ? TouchPhase.Began : old.position.x == f.Value.x && old.position.y == f.Value.y ? TouchPhase.Stationary : TouchPhase.Moved });
+				int old = touches.FindIndex(t => t.fingerId == f.Key && t.phase != TouchPhase.Ended);
+				next.Add(new Touch { fingerId = f.Key, position = f.Value, phase = old < 0 ? TouchPhase.Began : touches[old].position.x == f.Value.x && touches[old].position.y == f.Value.y ? TouchPhase.Stationary : TouchPhase.Moved });
 			}
 			touches.Clear(); touches.AddRange(next);
 		}

@@ -150,9 +150,9 @@ namespace UnityEngine {
 		Material own;
 		public Material material { get { return own ?? (own = new Material()); } set { own = value; } }
 		internal override Rect ScreenRect() {
-			Vector2 a = new Vector2(Anchor().x + pixelOffset.x, Anchor().y + pixelOffset.y), size = GUIStyle.TextSize(text, fontSize > 0 ? fontSize : 16);
+			Vector2 a = Anchor(), size = GUIStyle.TextSize(text, fontSize > 0 ? fontSize : 16);
 			int column = (int)anchor % 3, row = (int)anchor / 3;
-			return new Rect(a.x - size.x * column / 2, a.y - size.y * (2 - row) / 2, size.x, size.y);
+			return new Rect(a.x + pixelOffset.x - size.x * column / 2, a.y + pixelOffset.y - size.y * (2 - row) / 2, size.x, size.y);
 		}
 		internal override void AfterClone() { base.AfterClone(); if (own != null) own = new Material { color = own.color }; }
 	}
