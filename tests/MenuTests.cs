@@ -284,17 +284,19 @@ public class MenuTests {
 	public void SettingsSwapTheControlAndTheSoundsAndSaveThem () {
 		Host.Reset();
 		Strings();
-		MainCameraScript.CONTROL = 0;
+		MainCameraScript.CONTROL = 2;
 		PlayerPrefs.SetInt("control", 1);
 		Setting s = new GameObject("Setting").AddComponent<Setting>();
 		s.gameObject.AddComponent<AudioSource>();
 		s.buttonControl = Rig.Item("Control", 0.2f, 0.6f, 200, 40); s.textControl = Scenes.Text("Control Text", 0.3f, 0.6f);
 		s.buttonSounds = Rig.Item("Sounds", 0.2f, 0.3f, 200, 40); s.textSounds = Scenes.Text("Sounds Text", 0.3f, 0.3f);
+		Host.Step();
+		Assert.Equal("MOVEMENT CONTROL : SLIDEPAD", s.textControl.text);
+		MainCameraScript.CONTROL = 2; // the other screen first visited on a new start
 		ButtonControl b = Rig.Item("Control 2", 0.6f, 0.6f, 200, 40).gameObject.AddComponent<ButtonControl>();
 		b.gameObject.AddComponent<AudioSource>();
 		b.text = Scenes.Text("Control 2 Text", 0.7f, 0.6f);
 		Host.Step();
-		Assert.Equal("MOVEMENT CONTROL : SLIDEPAD", s.textControl.text);
 		Assert.Equal("Control: Slide Pad", b.text.text);
 		Click("Control");
 		Assert.Equal("MOVEMENT CONTROL : BUTTONS", s.textControl.text);

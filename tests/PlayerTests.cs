@@ -88,8 +88,21 @@ public class PlayerTests {
 			Assert.Empty(Host.Errors);
 		}
 
+		// the pivot at the feet: walk off the ground's end, fall no longer grounded, and die below the limit
 		Host.Reset();
-		Play().player.transform.position = new Vector3(0, 0.5f, 25);
+		Level feet = Rig.Level();
+		feet.player.transform.position = new Vector3(0, 0, 17.5f);
+		feet.player.GetComponent<BoxCollider>().center = new Vector3(0, 0.5f, 0);
+		Host.Step();
+		feet.camera.start = true;
+		Host.SetAxis("Horizontal", 1);
+		Host.Run(0.5f);
+		Assert.InRange(feet.player.transform.position.z, 18.7f, 19.1f);
+		Assert.Equal(0, feet.player.transform.position.y, 3);
+		Assert.True(feet.shoot.isGrounded);
+		Host.Run(0.6f);
+		Assert.True(feet.player.transform.position.y < 0);
+		Assert.False(feet.shoot.isGrounded);
 		Host.Run(1);
 		Assert.Null(GameObject.Find("Player"));
 		Assert.Equal(1, Count("End Page(Clone)"));

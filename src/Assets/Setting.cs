@@ -13,7 +13,7 @@ public class Setting : MonoBehaviour{
 	public virtual void Start () {
 		colorNormal=buttonControl.color;
 
-		if (MainCameraScript.CONTROL==0) {
+		if (MainCameraScript.CONTROL!=0) {
 			MainCameraScript.CONTROL=PlayerPrefs.GetInt("control",2);
 		}
 		

@@ -6,6 +6,7 @@ public class MainCameraScript : MonoBehaviour {
 	public static int CONTROL = 2;
 	[System.NonSerialized]
 	public static bool POINTER_CONSUMED;
+	//the store pages of the published game (its own page, and the developer's other games): set them before publishing
 	[System.NonSerialized]
 	public static string URL = "https://play.google.com/store/apps/details?id=com.robotrevenge.shooter";
 	[System.NonSerialized]

@@ -37,7 +37,8 @@ public class PlayerController : MonoBehaviour {
 		Vector3 position = transform.position;
 		float side = Mathf.Sign(velocity.z);
 		RaycastHit hit = new RaycastHit();
-		if (velocity.z != 0 && Solid(position, new Vector3(0, 0, side), half + Mathf.Abs(velocity.z * dt), out hit)) {
+		//the side ray starts a little above the feet, so that it doesn't find the ground under them
+		if (velocity.z != 0 && Solid(position + Vector3.up * 0.01f, new Vector3(0, 0, side), half + Mathf.Abs(velocity.z * dt), out hit)) {
 			position.z = hit.point.z - side * half;
 			velocity.z = 0;
 		}else{

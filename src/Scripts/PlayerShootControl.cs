@@ -221,6 +221,8 @@ public class PlayerShootControl : MonoBehaviour {
 			}else{
 				isGrounded = false;
 			}
+		}else{
+			isGrounded = false;
 		}
 	}
 	

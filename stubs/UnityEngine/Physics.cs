@@ -48,7 +48,7 @@ namespace UnityEngine {
 				float t1 = (lo - o) / d, t2 = (hi - o) / d;
 				near = Mathf.Max(near, Mathf.Min(t1, t2));
 				far = Mathf.Min(far, Mathf.Max(t1, t2));
-				if (near > far) return false;
+				if (near > far || far <= 0) return false;
 			}
 			hitInfo = new RaycastHit { collider = this, distance = near, point = ray.GetPoint(near) };
 			return true;

@@ -446,6 +446,8 @@ public class MyString : MonoBehaviour {
 	STRING58 = "Max energy:";
 	STRING59 = "Rocket Launcher";
 	STRING60 = "Range: 5  Damage: 2 (direct), 1 (nearby)";
+	STRING60_1 = "\nRange: 0.4  Damage: 1/sec";
+	STRING60_2 = "Range: 3  Damage: 1\n";
 	STRING61 = "Energy/shoot ";
 	STRING62 = "Charging/sec ";
 	STRING63 = "EQUIPED";
@@ -455,6 +457,7 @@ public class MyString : MonoBehaviour {
 	STRING67 = "Cancel";
 	STRING68 = "Slot 1";
 	STRING69 = "Slot 2";
+	STRING69_1 = "Slot ";
 	STRING70 = "Control: Slide Pad";
 	STRING71 = "Control: Buttons";
 	STRING72 = "locked";

@@ -10,7 +10,7 @@ public class ButtonControl
 	
 	public void Start ()
 	{
-		if(MainCameraScript.CONTROL == 0)
+		if(MainCameraScript.CONTROL != 0)
 		{
 			MainCameraScript.CONTROL = PlayerPrefs.GetInt("control",2);
 		}
