@@ -292,6 +292,7 @@ public class MenuTests {
 		s.buttonSounds = Rig.Item("Sounds", 0.2f, 0.3f, 200, 40); s.textSounds = Scenes.Text("Sounds Text", 0.3f, 0.3f);
 		Host.Step();
 		Assert.Equal("MOVEMENT CONTROL : SLIDEPAD", s.textControl.text);
+		Assert.Equal(1, AudioListener.volume);
 		MainCameraScript.CONTROL = 2; // the other screen first visited on a new start
 		ButtonControl b = Rig.Item("Control 2", 0.6f, 0.6f, 200, 40).gameObject.AddComponent<ButtonControl>();
 		b.gameObject.AddComponent<AudioSource>();
@@ -311,7 +312,7 @@ public class MenuTests {
 		Assert.Equal(0, PlayerPrefs.GetInt("sounds"));
 		Click("Sounds");
 		Assert.Equal("SOUNDS : ENABLED", s.textSounds.text);
-		Assert.Equal(100, AudioListener.volume);
+		Assert.Equal(1, AudioListener.volume);
 		Assert.Equal(100, PlayerPrefs.GetInt("sounds"));
 		Assert.Empty(Host.Errors);
 	}

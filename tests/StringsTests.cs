@@ -18,5 +18,14 @@ public class StringsTests {
 		Host.Step();
 		Assert.Equal("开始", MyString.STRING92);
 		Assert.Equal(MyLanguage.Chinese, MyString.LANGUAGE);
+		Assert.Equal(new[] { "是", "否" }, new[] { MyString.STRING111, MyString.STRING112 });
+
+		foreach (SystemLanguage variant in new[] { SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional }) {
+			Host.Reset();
+			Host.SetLanguage(variant);
+			new GameObject("Strings").AddComponent<MyString>();
+			Host.Step();
+			Assert.Equal("开始", MyString.STRING92);
+		}
 	}
 }

@@ -18,7 +18,7 @@ public class Setting : MonoBehaviour{
 		}
 		
 		UpdateControlText();
-		AudioListener.volume=PlayerPrefs.GetInt("sounds",100);
+		AudioListener.volume=PlayerPrefs.GetInt("sounds",100)/100f;
 		UpdateSoundsText(PlayerPrefs.GetInt("sounds",100));
 	}
 	
@@ -64,7 +64,7 @@ public class Setting : MonoBehaviour{
 		}else {
 			sounds=0;
 		}
-		AudioListener.volume=sounds;
+		AudioListener.volume=sounds/100f;
 		PlayerPrefs.SetInt("sounds",sounds);
 		UpdateSoundsText(sounds);
 	}

@@ -40,6 +40,7 @@ public class PlayerControl : MonoBehaviour {
 			if( Input.GetButtonDown("Fire2") ) {
 				rotateArm(0);
 				GameObject.Instantiate( laserPrefab, arm.transform.position, transform.rotation );
+				lastShoot = shootDelay;
 			}
 		}else{
 			lastShoot -= Time.deltaTime; 

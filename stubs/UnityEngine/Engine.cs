@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum SystemLanguage { English, Chinese, Japanese, Korean, French, German, Spanish, Unknown }
+	public enum SystemLanguage { English, Chinese, ChineseSimplified, ChineseTraditional, Japanese, Korean, French, German, Spanish, Unknown }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

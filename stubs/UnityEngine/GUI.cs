@@ -45,6 +45,13 @@ namespace UnityEngine {
 		}
 	}
 
+	// the host calls OnGUI once a frame, so each call is that frame's repaint event
+	public enum EventType { Repaint }
+	public class Event {
+		public static readonly Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
 	public static class GUI {
 		static readonly GUISkin defaultSkin = new GUISkin();
 		static GUISkin current = defaultSkin;

@@ -253,7 +253,7 @@ public class MyString : MonoBehaviour {
 	
 		LANGUAGE = MyLanguage.Default;
 
-		if(Application.systemLanguage == SystemLanguage.Chinese) 
+		if(Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) 
 			LANGUAGE = MyLanguage.Chinese;
 
 		switch(LANGUAGE) {
@@ -382,6 +382,8 @@ public class MyString : MonoBehaviour {
 	STRING108 = "之后再说";
 	STRING109 = "任务已完成 !";
 	STRING110 = "确定要退出游戏吗？";
+	STRING111 = "是";
+	STRING112 = "否";
 	}
 	
 	public virtual void Default () {

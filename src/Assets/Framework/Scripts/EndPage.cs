@@ -207,19 +207,19 @@ public class EndPage : MonoBehaviour
 
         score2.text = value.ToString();
 
-        score1.material.color = Color.green;
+        score2.material.color = Color.green;
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.white;
+        score2.material.color = Color.white;
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.green;
+        score2.material.color = Color.green;
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.white;
+        score2.material.color = Color.white;
 
         StartCoroutine(UpdateScore3(Score.SCORE + value));
     }
@@ -234,25 +234,25 @@ public class EndPage : MonoBehaviour
 
         score3.text = totalScore.ToString();
 
-        score1.material.color = Color.green;
+        score3.material.color = Color.green;
 
         PlayerPrefs.SetInt("score", totalScore);
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.white;
+        score3.material.color = Color.white;
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.green;
+        score3.material.color = Color.green;
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.white;
+        score3.material.color = Color.white;
 
         yield return new WaitForSeconds(0.2f);
 
-        score1.material.color = Color.green;
+        score3.material.color = Color.green;
 
         btnMenu.guiTexture.enabled = true;
         btnRetry.guiTexture.enabled = true;

@@ -27,7 +27,7 @@ public class EnergyBar : MonoBehaviour
     }
 
     public virtual void OnGUI() {
-        if (current < max) {
+        if (Event.current.type == EventType.Repaint && current < max) {
 
             current += step*Time.deltaTime;
 

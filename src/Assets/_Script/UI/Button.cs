@@ -102,7 +102,7 @@ public class Button
 					Variables.previousScene = previousScene;
 					if(destroyOnClick == true)
 						Destroy(destroyedObject);
-					if(levelName != null)
+					if(!string.IsNullOrEmpty(levelName))
 						Application.LoadLevel(levelName);
 				}
 			}

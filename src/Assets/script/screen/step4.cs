@@ -65,7 +65,7 @@ public class LevelTwoController : UnityEngine.MonoBehaviour {
             this.toPos1 = !this.toPos1;
         }
         movement = this.land1.position - movement;
-        if (!(this.player.position.z <= -14.03296f)) {
+        if (this.player != null && !(this.player.position.z <= -14.03296f)) {
             if (!(this.player.position.z >= -7.266509f)) {
                 if (this.playerScript.isGrounded) {
                     this.player.position = this.player.position + movement;
