@@ -293,10 +293,13 @@ public class EnemyTests {
 		Assert.Equal(1, Health.HEALTH);
 		Assert.Empty(Host.FindAll<BallUpdate>());
 
+		c.startShooting = true; // told to shoot again, it dies: no more balls while it explodes
+		Host.Step();
 		c.SendMessage("IsHit", 4f);
 		Assert.Equal(1, Count("Boom"));
 		Host.Run(0.6f);
 		Assert.True(Count("Boom") == 2 && c != null);
+		Assert.Empty(Host.FindAll<BallUpdate>());
 		Host.Run(0.2f);
 		Assert.True(c == null);
 		Assert.Equal(3, Count("Boom"));

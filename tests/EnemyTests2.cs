@@ -114,6 +114,12 @@ public class EnemyTests2 {
 		Assert.Equal(180, e.transform.eulerAngles.y, 0);
 		Assert.True(e.transform.position.z < 0.5f);
 		Kill(e, 4, 0.15f, e.explosion, 20);
+		// two shots hit a fish in one frame: it dies and pays once
+		FlyingFishUpdate f = Enemy<FlyingFishUpdate>(3, -2);
+		f.explosion = e.explosion;
+		f.SendMessage("IsHit", 4f); f.SendMessage("IsHit", 4f);
+		Host.Step();
+		Assert.Equal(40, Score.SCORE);
 	}
 
 	[Fact]
@@ -161,6 +167,7 @@ public class EnemyTests2 {
 		f.onDuration = 1; f.offDuration = 1; f.startTubeColor = Color.red; f.endTubeColor = Color.black; f.explosion = Fx("Burn");
 		Host.Run(0.5f);
 		Assert.True(f.flame1.emit && f.flame3.emit && f.audio.isPlaying);
+		Assert.True(f.audio.time > 0.4f); // the flame sound plays on, not restarted each frame
 		Assert.Equal(2, Health.HEALTH);
 		Assert.Equal(1, Clones("Burn"));
 		Assert.Equal(0.5f, f.tube2.renderer.material.color.r, 1);
@@ -315,11 +322,14 @@ public class EnemyTests2 {
 		ice.state = State.Walk;
 		Host.Step();
 		Assert.True(ice.animation.IsPlaying("pre-attack"));
+		l.player.transform.position = new Vector3(0, 0.5f, -1.5f); // the player steps back: the swing misses
 		Host.Run(0.36f);
 		Assert.False(ice.attackObject.active);
 		Assert.True(Host.RunUntil(() => ice.attackObject.active, 0.06f));
 		Assert.True(ice.animation.IsPlaying("attack"));
 		Assert.True(Host.RunUntil(() => ice.animation.IsPlaying("post-attack"), 1.1f));
+		Host.Step();
+		Assert.False(ice.attackObject.active || Health.HEALTH < 3); // missed, the fist goes back in after the swing
 		Assert.True(Host.RunUntil(() => ice.state == State.Walk, 1.1f));
 
 		Begin();

@@ -110,7 +110,7 @@ public class BaloonUpdate : MonoBehaviour {
 				var newDamage = damage - shieldAlpha / 2;
 				if(newDamage < 0) newDamage = 0;
 				health -= newDamage;
-				if(!animating) StartCoroutine("HitAnimation");
+				if(!animating && lineRenderer != null) StartCoroutine("HitAnimation");
 				UpdateHealthBar();
 			}
 			else panel.renderer.material.color = colorShield;

@@ -120,6 +120,7 @@ public class BombUpdate : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator IsHit (float damage) {
+		if(health <= 0) yield break;
 		health -= damage;
 		if(health <= 0) {
 			Destroy(gameObject);
@@ -127,7 +128,7 @@ public class BombUpdate : MonoBehaviour {
 			Score.SCORE += score;
 		}
 		else {
-			if(!animating) StartCoroutine("HitAnimation");
+			if(!animating && lineRenderer != null) StartCoroutine("HitAnimation");
 			UpdateHealthBar();
 			if(isNeverStop == false) {
 				isStopped = true;

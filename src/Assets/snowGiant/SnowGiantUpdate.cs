@@ -88,7 +88,7 @@ public class SnowGiantUpdate : MonoBehaviour
 
 	public virtual void PreJump()
 	{
-		if (state == SnowGiantState.Die)
+		if (state == SnowGiantState.Die || player == null)
 		{
 			return;
 		}
@@ -255,6 +255,7 @@ public class SnowGiantUpdate : MonoBehaviour
 		if (player == null)
 		{
 			state = SnowGiantState.Idle;
+			return;
 		}
 		animation.Play("walk");
 		if (nextZ == maxZ)
@@ -341,6 +342,11 @@ public class SnowGiantUpdate : MonoBehaviour
 				transform.rotation = Quaternion.RotateTowards(transform.rotation, rotationTarget, Time.deltaTime * rotationSpeed);
 				if (Quaternion.Angle(rotationTarget, transform.rotation) == 0f)
 				{
+					if (player == null)
+					{
+						state = SnowGiantState.Idle;
+						return;
+					}
 					float f = Vector3.Distance(transform.position, player.position);
 					UnityEngine.Debug.Log("DISTACE AFTER ROTATION: " + f);
 					if (f < attackDistance)
@@ -373,6 +379,7 @@ public class SnowGiantUpdate : MonoBehaviour
 					state = SnowGiantState.Deffend;
 					animation.Play("pre_deffend");
 					Invoke("Walk", 3f);
+					return;
 				}
 				nextAttack -= Time.deltaTime;
 				if (nextAttack < 0f)
@@ -479,7 +486,7 @@ public class SnowGiantUpdate : MonoBehaviour
 			}
 			else
 			{
-				if (!animating)
+				if (!animating && lineRenderer != null)
 				{
 					StartCoroutine("HitAnimation");
 				}

@@ -251,7 +251,8 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   }
   public virtual void UpdateHealthBar()
   {
-    StartCoroutine("HitAnimation");
+    if ((lineRenderer != null))
+      StartCoroutine("HitAnimation");
     if ((lineRenderer != null))
     {
       float lineLength = ((healthBar * health) / fullHealth);

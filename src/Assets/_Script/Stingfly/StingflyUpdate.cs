@@ -240,7 +240,7 @@ public class StingflyUpdate
 		
 	public void UpdateHealthBar ()
 	{
-		if(!animating)
+		if(!animating && lineRenderer != null)
 			StartCoroutine("HitAnimation");
 			
 		if (lineRenderer != null)

@@ -355,6 +355,10 @@ public class Boss1Update : MonoBehaviour
 
 	public virtual void IsHit(float damage)
 	{
+		if(health<=0)
+		{
+			return;
+		}
 		health-=damage;
 		if(health<=0)
 		{
@@ -368,7 +372,7 @@ public class Boss1Update : MonoBehaviour
 			{
 				StartCoroutine("JumpAnimation");
 			}
-			if(!(animating))
+			if(!(animating) && (lineRenderer!=null))
 			{
 				StartCoroutine("HitAnimation");
 			}

@@ -120,6 +120,10 @@ public class Cannon2Update : MonoBehaviour
 
 	public virtual void IsHit(float damage)
 	{
+		if(health<=0)
+		{
+			return;
+		}
 		health-=damage;
 		if(health<=0)
 		{
@@ -136,7 +140,7 @@ public class Cannon2Update : MonoBehaviour
 
 	public virtual void UpdateHealthBar()
 	{
-		if(!(animating))
+		if(!(animating) && (lineRenderer!=null))
 		{
 			StartCoroutine("HitAnimation");
 		}

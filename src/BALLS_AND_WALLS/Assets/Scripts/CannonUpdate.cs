@@ -130,6 +130,7 @@ public class CannonUpdate : MonoBehaviour
 			UpdateHealthBar();
 			if(health<=0)
 			{
+				startShooting=false;
 				if(isShooting)
 				{
 					isShooting=false;
@@ -163,7 +164,7 @@ public class CannonUpdate : MonoBehaviour
 
 	public virtual void UpdateHealthBar()
 	{
-		if(!(animating))
+		if(!(animating) && (lineRenderer!=null))
 		{
 			StartCoroutine("HitAnimation");
 		}

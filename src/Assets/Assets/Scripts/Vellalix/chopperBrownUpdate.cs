@@ -151,6 +151,8 @@ public class ChopperBrownUpdate : MonoBehaviour {
 		animating = false;
 	}
 	public virtual void IsHit(float damage) {
+		if (health <= 0)
+			return;
 		health -= damage;
 		Debug.Log("Fish is Hit, health: " + health + "damage: " + damage);
 		if (health <= 0) {
@@ -158,7 +160,7 @@ public class ChopperBrownUpdate : MonoBehaviour {
 			Instantiate(explosion, transform.position, transform.rotation);
 			Score.SCORE += score;
 		} else {
-			if (!animating)
+			if (!animating && lineRenderer != null)
 				StartCoroutine("HitAnimation");
 			UpdateHealthBar();
 		}

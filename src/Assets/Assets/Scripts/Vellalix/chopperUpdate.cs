@@ -107,6 +107,8 @@ public class ChopperUpdate : MonoBehaviour {
 	}
 
 	public virtual void IsHit(float damage) {
+		if (health <= 0)
+			return;
 		health -= damage;
 		Debug.Log("Fish is Hit, health: " + health + "damage: " + damage);
 		if (health <= 0) {
@@ -114,7 +116,7 @@ public class ChopperUpdate : MonoBehaviour {
 			Instantiate(explosion, transform.position, transform.rotation);
 			Score.SCORE += score;
 		} else {
-			if (!animating)
+			if (!animating && lineRenderer != null)
 				StartCoroutine("HitAnimation");
 			UpdateHealthBar();
 		}

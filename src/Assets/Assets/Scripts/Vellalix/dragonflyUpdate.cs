@@ -104,6 +104,8 @@ public class DragonflyUpdate : MonoBehaviour {
 	}
 	
 	public virtual void IsHit (float damage) {
+		if (health <= 0)
+			return;
 		health -= damage;
 		if (health <= 0) {
 			Instantiate(explosion, transform.position, transform.rotation);
@@ -127,7 +129,7 @@ public class DragonflyUpdate : MonoBehaviour {
 	}
 
 	public virtual void UpdateHealthBar() {
-		if (!animating)
+		if (!animating && lineRenderer != null)
 			StartCoroutine("HitAnimation");
 
 		// Changes the length of the healthbar as the health decreases

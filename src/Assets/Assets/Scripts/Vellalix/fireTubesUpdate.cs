@@ -37,9 +37,10 @@ public class FireTubesUpdate : MonoBehaviour {
 			playerWasHit = false;
 	}
 	public virtual void Update() {
-		if (isActive)
-			audio.Play();
-		else
+		if (isActive) {
+			if (!audio.isPlaying)
+				audio.Play();
+		} else
 			audio.Stop();
 	}
 	public virtual IEnumerator ChangeValue() {

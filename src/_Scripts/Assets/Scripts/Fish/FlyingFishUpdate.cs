@@ -116,6 +116,8 @@ public class FlyingFishUpdate : MonoBehaviour
     }
     public virtual void IsHit(float damage)
     {
+        if (!(this.health > 0))
+            return;
         this.health -= damage;
         Debug.Log("Fish is Hit, health: " + this.health + "damage: " + damage);
         if (!(this.health > 0))
@@ -126,7 +128,7 @@ public class FlyingFishUpdate : MonoBehaviour
         }
         else
         {
-            if (!this.animating)
+            if (!this.animating && this.lineRenderer != null)
                 this.StartCoroutine("HitAnimation");
             this.UpdateHealthBar();
         }

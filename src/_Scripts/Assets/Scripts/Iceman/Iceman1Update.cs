@@ -265,7 +265,7 @@ public class Iceman1Update : MonoBehaviour
             }
             else
             {
-                if (!this.animating)
+                if (!this.animating && this.lineRenderer != null)
                     this.StartCoroutine("HitAnimation");
                 this.UpdateHealthBar();
             }

@@ -52,7 +52,8 @@ public class IcemanUpdate : MonoBehaviour
         animSpeed = this.mainObject.animation["pre-attack"].length / preAttackAnim;
         foreach (AnimationState animState in this.mainObject.animation)
         {
-            animState.speed = animSpeed;
+            if (animState.name != "walk")
+                animState.speed = animSpeed;
         }
         this.player = GameObject.FindGameObjectWithTag("Player").transform;
     }
@@ -159,7 +160,10 @@ public class IcemanUpdate : MonoBehaviour
                 if (this.attackState == AttackState.Attack)
                 {
                     if (this.mainObject.animation.IsPlaying("post-attack"))
+                    {
                         this.attackState = AttackState.Post;
+                        this.attackObject.active = false;
+                    }
                 }
                 else
                 {
@@ -222,7 +226,7 @@ public class IcemanUpdate : MonoBehaviour
             }
             else
             {
-                if (!this.animating)
+                if (!this.animating && this.lineRenderer != null)
                     this.StartCoroutine("HitAnimation");
                 this.UpdateHealthBar();
             }
