@@ -12,20 +12,14 @@ public class StringsTests {
 		Assert.Equal("Play", MyString.STRING92);
 		Assert.Equal("Start!", MyString.STRING14);
 
-		Host.Reset();
-		Host.SetLanguage(SystemLanguage.Chinese);
-		new GameObject("Strings").AddComponent<MyString>();
-		Host.Step();
-		Assert.Equal("开始", MyString.STRING92);
-		Assert.Equal(MyLanguage.Chinese, MyString.LANGUAGE);
-		Assert.Equal(new[] { "是", "否" }, new[] { MyString.STRING111, MyString.STRING112 });
-
-		foreach (SystemLanguage variant in new[] { SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional }) {
+		foreach (SystemLanguage chinese in new[] { SystemLanguage.Chinese, SystemLanguage.ChineseSimplified, SystemLanguage.ChineseTraditional }) {
 			Host.Reset();
-			Host.SetLanguage(variant);
+			Host.SetLanguage(chinese);
 			new GameObject("Strings").AddComponent<MyString>();
 			Host.Step();
 			Assert.Equal("开始", MyString.STRING92);
+			Assert.Equal(MyLanguage.Chinese, MyString.LANGUAGE);
+			Assert.Equal(new[] { "是", "否" }, new[] { MyString.STRING111, MyString.STRING112 });
 		}
 	}
 }

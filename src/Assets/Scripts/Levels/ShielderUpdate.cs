@@ -252,9 +252,8 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   public virtual void UpdateHealthBar()
   {
     if ((lineRenderer != null))
-      StartCoroutine("HitAnimation");
-    if ((lineRenderer != null))
     {
+      StartCoroutine("HitAnimation");
       float lineLength = ((healthBar * health) / fullHealth);
       lineRenderer.SetPosition(0, new UnityEngine.Vector3(0, 0.4f, lineLength));
       lineRenderer.SetPosition(1, new UnityEngine.Vector3(0, 0.4f, (0 - lineLength)));
