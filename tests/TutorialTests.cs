@@ -1,4 +1,4 @@
-// Issue 6: the four tutorials, the three stage directors of planet 1 and the planet-2 exit portal, played to their portals.
+// The four tutorials, the three stage directors of planet 1 and the planet-2 exit portal, played to their portals.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,8 +1,8 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 7 (second half): each enemy as its level runs it, with the player present; then the rules they rest on.
-public class EnemyTests2 {
+// Each enemy as its level runs it, with the player present; then the rules they rest on.
+public class EnemyAttackTests {
 	static Level l;
 
 	// an enemy as the scene holds it: tagged "Enemy", a trigger box, a health bar, its model's clips, a sound
