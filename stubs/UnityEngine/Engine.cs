@@ -169,9 +169,9 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public AudioClip clip;
 		public bool loop, isPlaying;
-		float started;
-		public float time { get { return isPlaying ? Time.time - started : 0; } } // seconds since Play started the clip
-		public void Play() { isPlaying = true; started = Time.time; }
+		float playedAt;
+		public float time { get { return isPlaying ? Time.time - playedAt : 0; } } // seconds since Play started the clip
+		public void Play() { isPlaying = true; playedAt = Time.time; }
 		public void Pause() { isPlaying = false; }
 		public void Stop() { isPlaying = false; }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {}
