@@ -84,110 +84,84 @@ public class PausePage : MonoBehaviour
 		this.textWeapon.font = this.bigFont;
 		this.textMainMenu.font = this.bigFont;
 		this.textRestart.font = this.bigFont;
-		float num = this.textMainMenu.pixelOffset.x - 50f;
-		Vector2 vector = this.textMainMenu.pixelOffset;
-		vector.x = num;
-		this.textMainMenu.pixelOffset = vector;
-		float num2 = this.textRestart.pixelOffset.x - 50f;
-		Vector2 pixelOffset = this.textRestart.pixelOffset;
-		pixelOffset.x = num2;
+		Vector2 pixelOffset = this.textMainMenu.pixelOffset;
+		pixelOffset.x -= 50f;
+		this.textMainMenu.pixelOffset = pixelOffset;
+		pixelOffset = this.textRestart.pixelOffset;
+		pixelOffset.x -= 50f;
 		this.textRestart.pixelOffset = pixelOffset;
-		float num3 = this.textWeapon.pixelOffset.x + 50f;
-		Vector2 pixelOffset2 = this.textWeapon.pixelOffset;
-		pixelOffset2.x = num3;
-		this.textWeapon.pixelOffset = pixelOffset2;
-		float num4 = this.textResume.pixelOffset.x + 50f;
-		Vector2 pixelOffset3 = this.textResume.pixelOffset;
-		pixelOffset3.x = num4;
-		this.textResume.pixelOffset = pixelOffset3;
-		float num5 = this.textMainMenu.pixelOffset.y - 25f;
-		Vector2 pixelOffset4 = this.textMainMenu.pixelOffset;
-		pixelOffset4.y = num5;
-		this.textMainMenu.pixelOffset = pixelOffset4;
-		float num6 = this.textWeapon.pixelOffset.y - 25f;
-		Vector2 pixelOffset5 = this.textWeapon.pixelOffset;
-		pixelOffset5.y = num6;
-		this.textWeapon.pixelOffset = pixelOffset5;
-		float num7 = this.textRestart.pixelOffset.y + 25f;
-		Vector2 pixelOffset6 = this.textRestart.pixelOffset;
-		pixelOffset6.y = num7;
-		this.textRestart.pixelOffset = pixelOffset6;
-		float num8 = this.textResume.pixelOffset.y + 25f;
-		Vector2 pixelOffset7 = this.textResume.pixelOffset;
-		pixelOffset7.y = num8;
-		this.textResume.pixelOffset = pixelOffset7;
-		float num9 = this.menu.pixelInset.width + 100f;
+		pixelOffset = this.textWeapon.pixelOffset;
+		pixelOffset.x += 50f;
+		this.textWeapon.pixelOffset = pixelOffset;
+		pixelOffset = this.textResume.pixelOffset;
+		pixelOffset.x += 50f;
+		this.textResume.pixelOffset = pixelOffset;
+		pixelOffset = this.textMainMenu.pixelOffset;
+		pixelOffset.y -= 25f;
+		this.textMainMenu.pixelOffset = pixelOffset;
+		pixelOffset = this.textWeapon.pixelOffset;
+		pixelOffset.y -= 25f;
+		this.textWeapon.pixelOffset = pixelOffset;
+		pixelOffset = this.textRestart.pixelOffset;
+		pixelOffset.y += 25f;
+		this.textRestart.pixelOffset = pixelOffset;
+		pixelOffset = this.textResume.pixelOffset;
+		pixelOffset.y += 25f;
+		this.textResume.pixelOffset = pixelOffset;
 		Rect pixelInset = this.menu.pixelInset;
-		pixelInset.width = num9;
+		pixelInset.width += 100f;
 		this.menu.pixelInset = pixelInset;
-		float num10 = this.menu.pixelInset.x - 100f;
-		Rect pixelInset2 = this.menu.pixelInset;
-		pixelInset2.x = num10;
-		this.menu.pixelInset = pixelInset2;
-		float num11 = this.restart.pixelInset.width + 100f;
-		Rect pixelInset3 = this.restart.pixelInset;
-		pixelInset3.width = num11;
-		this.restart.pixelInset = pixelInset3;
-		float num12 = this.restart.pixelInset.x - 100f;
-		Rect pixelInset4 = this.restart.pixelInset;
-		pixelInset4.x = num12;
-		this.restart.pixelInset = pixelInset4;
-		float num13 = this.resume.pixelInset.width + 100f;
-		Rect pixelInset5 = this.resume.pixelInset;
-		pixelInset5.width = num13;
-		this.resume.pixelInset = pixelInset5;
-		float num14 = this.weapon.pixelInset.width + 100f;
-		Rect pixelInset6 = this.weapon.pixelInset;
-		pixelInset6.width = num14;
-		this.weapon.pixelInset = pixelInset6;
-		float num15 = this.menu.pixelInset.height + 50f;
-		Rect pixelInset7 = this.menu.pixelInset;
-		pixelInset7.height = num15;
-		this.menu.pixelInset = pixelInset7;
-		float num16 = this.menu.pixelInset.y - 50f;
-		Rect pixelInset8 = this.menu.pixelInset;
-		pixelInset8.y = num16;
-		this.menu.pixelInset = pixelInset8;
-		float num17 = this.weapon.pixelInset.height + 50f;
-		Rect pixelInset9 = this.weapon.pixelInset;
-		pixelInset9.height = num17;
-		this.weapon.pixelInset = pixelInset9;
-		float num18 = this.weapon.pixelInset.y - 50f;
-		Rect pixelInset10 = this.weapon.pixelInset;
-		pixelInset10.y = num18;
-		this.weapon.pixelInset = pixelInset10;
-		float num19 = this.restart.pixelInset.height + 50f;
-		Rect pixelInset11 = this.restart.pixelInset;
-		pixelInset11.height = num19;
-		this.restart.pixelInset = pixelInset11;
-		float num20 = this.resume.pixelInset.height + 50f;
-		Rect pixelInset12 = this.resume.pixelInset;
-		pixelInset12.height = num20;
-		this.resume.pixelInset = pixelInset12;
-		float num21 = this.guiTexture.pixelInset.width + 200f;
-		Rect pixelInset13 = this.guiTexture.pixelInset;
-		pixelInset13.width = num21;
-		this.guiTexture.pixelInset = pixelInset13;
-		float num22 = this.guiTexture.pixelInset.x - 100f;
-		Rect pixelInset14 = this.guiTexture.pixelInset;
-		pixelInset14.x = num22;
-		this.guiTexture.pixelInset = pixelInset14;
-		float num23 = this.guiTexture.pixelInset.height + 100f;
-		Rect pixelInset15 = this.guiTexture.pixelInset;
-		pixelInset15.height = num23;
-		this.guiTexture.pixelInset = pixelInset15;
-		float num24 = this.guiTexture.pixelInset.y - 50f;
-		Rect pixelInset16 = this.guiTexture.pixelInset;
-		pixelInset16.y = num24;
-		this.guiTexture.pixelInset = pixelInset16;
+		pixelInset = this.menu.pixelInset;
+		pixelInset.x -= 100f;
+		this.menu.pixelInset = pixelInset;
+		pixelInset = this.restart.pixelInset;
+		pixelInset.width += 100f;
+		this.restart.pixelInset = pixelInset;
+		pixelInset = this.restart.pixelInset;
+		pixelInset.x -= 100f;
+		this.restart.pixelInset = pixelInset;
+		pixelInset = this.resume.pixelInset;
+		pixelInset.width += 100f;
+		this.resume.pixelInset = pixelInset;
+		pixelInset = this.weapon.pixelInset;
+		pixelInset.width += 100f;
+		this.weapon.pixelInset = pixelInset;
+		pixelInset = this.menu.pixelInset;
+		pixelInset.height += 50f;
+		this.menu.pixelInset = pixelInset;
+		pixelInset = this.menu.pixelInset;
+		pixelInset.y -= 50f;
+		this.menu.pixelInset = pixelInset;
+		pixelInset = this.weapon.pixelInset;
+		pixelInset.height += 50f;
+		this.weapon.pixelInset = pixelInset;
+		pixelInset = this.weapon.pixelInset;
+		pixelInset.y -= 50f;
+		this.weapon.pixelInset = pixelInset;
+		pixelInset = this.restart.pixelInset;
+		pixelInset.height += 50f;
+		this.restart.pixelInset = pixelInset;
+		pixelInset = this.resume.pixelInset;
+		pixelInset.height += 50f;
+		this.resume.pixelInset = pixelInset;
+		pixelInset = this.guiTexture.pixelInset;
+		pixelInset.width += 200f;
+		this.guiTexture.pixelInset = pixelInset;
+		pixelInset = this.guiTexture.pixelInset;
+		pixelInset.x -= 100f;
+		this.guiTexture.pixelInset = pixelInset;
+		pixelInset = this.guiTexture.pixelInset;
+		pixelInset.height += 100f;
+		this.guiTexture.pixelInset = pixelInset;
+		pixelInset = this.guiTexture.pixelInset;
+		pixelInset.y -= 50f;
+		this.guiTexture.pixelInset = pixelInset;
 	}
 
 	public virtual void Start()
 	{
-		GameObject gameObject = GameObject.Find("Switch Weapon");
-		this.switchWeapon = (WeaponSwitcher)gameObject.GetComponent("WeaponSwitcher");
-		GameObject gameObject2 = GameObject.FindWithTag("Player");
-		this.playerShootControl = (PlayerShootControl)gameObject2.GetComponent("PlayerShootControl");
+		this.switchWeapon = (WeaponSwitcher)GameObject.Find("Switch Weapon").GetComponent("WeaponSwitcher");
+		this.playerShootControl = (PlayerShootControl)GameObject.FindWithTag("Player").GetComponent("PlayerShootControl");
 	}
 
 	public virtual void OnDestroy()
@@ -216,10 +190,10 @@ public class PausePage : MonoBehaviour
 				this.menu.texture = this.textClicked;
 				this.isPaused = false;
 				Time.timeScale = 1f;
-				GameObject gameObject = GameObject.FindGameObjectWithTag("MainCamera");
-				if (gameObject != null)
+				GameObject mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
+				if (mainCamera != null)
 				{
-					MainCameraScript mainCameraScript = (MainCameraScript)gameObject.GetComponent("MainCameraScript");
+					MainCameraScript mainCameraScript = (MainCameraScript)mainCamera.GetComponent("MainCameraScript");
 					mainCameraScript.start = false;
 				}
 				Application.LoadLevel("world");
@@ -241,14 +215,10 @@ public class PausePage : MonoBehaviour
 	public virtual void popUpHRes0()
 	{
 		GUI.skin = this.skinPopUp;
-		int num = 600;
-		int num2 = 450;
-		float num3 = (float)Screen.width / 2f;
-		float num4 = (float)Screen.height / 2f;
-		float num5 = (float)num / 2f;
-		float num6 = (float)num2 / 2f;
-		GUI.BeginGroup(new Rect(num3 - num5, num4 - num6, num, num2));
-		GUI.Box(new Rect(0f, 0f, num, num2), string.Empty);
+		int width = 600;
+		int height = 450;
+		GUI.BeginGroup(new Rect(Screen.width / 2f - width / 2f, Screen.height / 2f - height / 2f, width, height));
+		GUI.Box(new Rect(0f, 0f, width, height), string.Empty);
 		GUI.Label(new Rect(8f, 8f, 120f, 33f), MyString.STRING68);
 		GUI.DrawTexture(new Rect(10f, 60f, 120f, 120f), this.getIcon(this.weapon1));
 		GUI.Label(new Rect(8f, 162f, 120f, 33f), MyString.STRING69);
@@ -283,14 +253,10 @@ public class PausePage : MonoBehaviour
 	public virtual void popUp0()
 	{
 		GUI.skin = this.skinPopUp;
-		int num = 300;
-		int num2 = 240;
-		float num3 = (float)Screen.width / 2f;
-		float num4 = (float)Screen.height / 2f;
-		float num5 = (float)num / 2f;
-		float num6 = (float)num2 / 2f;
-		GUI.BeginGroup(new Rect(num3 - num5, num4 - num6, num, num2));
-		GUI.Box(new Rect(0f, 0f, num, num2), string.Empty);
+		int width = 300;
+		int height = 240;
+		GUI.BeginGroup(new Rect(Screen.width / 2f - width / 2f, Screen.height / 2f - height / 2f, width, height));
+		GUI.Box(new Rect(0f, 0f, width, height), string.Empty);
 		GUI.Label(new Rect(10f, 10f, 60f, 20f), MyString.STRING68);
 		GUI.DrawTexture(new Rect(10f, 30f, 60f, 60f), this.getIcon(this.weapon1));
 		GUI.Label(new Rect(10f, 100f, 60f, 20f), MyString.STRING69);
@@ -340,15 +306,11 @@ public class PausePage : MonoBehaviour
 	public virtual void popUpHRes1_2()
 	{
 		GUI.skin = this.skinPopUp;
-		int num = 600;
-		int num2 = 440;
-		float num3 = (float)Screen.width / 2f;
-		float num4 = (float)Screen.height / 2f;
-		float num5 = (float)num / 2f;
-		float num6 = (float)num2 / 2f;
-		GUI.BeginGroup(new Rect(num3 - num5, num4 - num6, num, num2));
-		GUI.Box(new Rect(0f, 0f, num, num2), string.Empty);
-		GUI.Label(new Rect(10f, 5f, num - 20, 40f), MyString.STRING69_1 + this.popUpStep);
+		int width = 600;
+		int height = 440;
+		GUI.BeginGroup(new Rect(Screen.width / 2f - width / 2f, Screen.height / 2f - height / 2f, width, height));
+		GUI.Box(new Rect(0f, 0f, width, height), string.Empty);
+		GUI.Label(new Rect(10f, 5f, width - 20, 40f), MyString.STRING69_1 + this.popUpStep);
 		GUI.DrawTexture(new Rect(20f, 60f, 120f, 120f), this.laser);
 		GUI.DrawTexture(new Rect(240f, 60f, 120f, 120f), this.rocket);
 		GUI.DrawTexture(new Rect(440f, 60f, 120f, 120f), this.flame);
@@ -356,7 +318,7 @@ public class PausePage : MonoBehaviour
 		{
 			this.popUpStep = 0;
 		}
-		int num7 = -1;
+		int chosenWeapon = -1;
 		Rect rect = new Rect(10f, 200f, 160f, 120f);
 		if (this.laserLevel <= 0)
 		{
@@ -373,7 +335,7 @@ public class PausePage : MonoBehaviour
 		else if (GUI.Button(rect, MyString.STRING82))
 		{
 			this.isPopUp = false;
-			num7 = 1;
+			chosenWeapon = 1;
 		}
 		rect = new Rect(220f, 200f, 160f, 120f);
 		if (this.rocketLevel <= 0)
@@ -391,7 +353,7 @@ public class PausePage : MonoBehaviour
 		else if (GUI.Button(rect, MyString.STRING82))
 		{
 			this.isPopUp = false;
-			num7 = 2;
+			chosenWeapon = 2;
 		}
 		rect = new Rect(420f, 200f, 160f, 120f);
 		if (this.flameLevel <= 0)
@@ -409,26 +371,26 @@ public class PausePage : MonoBehaviour
 		else if (GUI.Button(rect, MyString.STRING82))
 		{
 			this.isPopUp = false;
-			num7 = 3;
+			chosenWeapon = 3;
 		}
-		if (num7 != -1)
+		if (chosenWeapon != -1)
 		{
 			if (this.popUpStep == 1)
 			{
-				PlayerPrefs.SetInt("weapon1", num7);
-				this.weapon1 = num7;
+				PlayerPrefs.SetInt("weapon1", chosenWeapon);
+				this.weapon1 = chosenWeapon;
 			}
 			else
 			{
-				PlayerPrefs.SetInt("weapon2", num7);
-				this.weapon2 = num7;
+				PlayerPrefs.SetInt("weapon2", chosenWeapon);
+				this.weapon2 = chosenWeapon;
 			}
 			this.switchWeapon.loadWeapons();
 			if (this.popUpStep == this.switchWeapon.weaponIndex + 1)
 			{
 				this.switchWeapon.energy.current = 0;
 				this.switchWeapon.reloadActiveWeapon();
-				if (num7 == 3)
+				if (chosenWeapon == 3)
 				{
 					this.playerShootControl.texEnergyBar.texture = this.energyBad;
 				}
@@ -436,9 +398,8 @@ public class PausePage : MonoBehaviour
 			else
 			{
 				this.switchWeapon.energy2.current = 0;
-				int num8 = 0;
 				Rect pixelInset = this.switchWeapon.energyTex.pixelInset;
-				pixelInset.width = num8;
+				pixelInset.width = 0f;
 				this.switchWeapon.energyTex.pixelInset = pixelInset;
 			}
 		}
@@ -448,15 +409,11 @@ public class PausePage : MonoBehaviour
 	public virtual void popUp1_2()
 	{
 		GUI.skin = this.skinPopUp;
-		int num = 300;
-		int num2 = 220;
-		float num3 = (float)Screen.width / 2f;
-		float num4 = (float)Screen.height / 2f;
-		float num5 = (float)num / 2f;
-		float num6 = (float)num2 / 2f;
-		GUI.BeginGroup(new Rect(num3 - num5, num4 - num6, num, num2));
-		GUI.Box(new Rect(0f, 0f, num, num2), string.Empty);
-		GUI.Label(new Rect(10f, 5f, num - 20, 20f), MyString.STRING69_1 + this.popUpStep);
+		int width = 300;
+		int height = 220;
+		GUI.BeginGroup(new Rect(Screen.width / 2f - width / 2f, Screen.height / 2f - height / 2f, width, height));
+		GUI.Box(new Rect(0f, 0f, width, height), string.Empty);
+		GUI.Label(new Rect(10f, 5f, width - 20, 20f), MyString.STRING69_1 + this.popUpStep);
 		GUI.DrawTexture(new Rect(20f, 30f, 60f, 60f), this.laser);
 		GUI.DrawTexture(new Rect(120f, 30f, 60f, 60f), this.rocket);
 		GUI.DrawTexture(new Rect(220f, 30f, 60f, 60f), this.flame);
@@ -464,7 +421,7 @@ public class PausePage : MonoBehaviour
 		{
 			this.popUpStep = 0;
 		}
-		int num7 = -1;
+		int chosenWeapon = -1;
 		Rect rect = new Rect(10f, 100f, 80f, 60f);
 		if (this.laserLevel <= 0)
 		{
@@ -481,7 +438,7 @@ public class PausePage : MonoBehaviour
 		else if (GUI.Button(rect, MyString.STRING82))
 		{
 			this.isPopUp = false;
-			num7 = 1;
+			chosenWeapon = 1;
 		}
 		rect = new Rect(110f, 100f, 80f, 60f);
 		if (this.rocketLevel <= 0)
@@ -499,7 +456,7 @@ public class PausePage : MonoBehaviour
 		else if (GUI.Button(rect, MyString.STRING82))
 		{
 			this.isPopUp = false;
-			num7 = 2;
+			chosenWeapon = 2;
 		}
 		rect = new Rect(210f, 100f, 80f, 60f);
 		if (this.flameLevel <= 0)
@@ -517,26 +474,26 @@ public class PausePage : MonoBehaviour
 		else if (GUI.Button(rect, MyString.STRING82))
 		{
 			this.isPopUp = false;
-			num7 = 3;
+			chosenWeapon = 3;
 		}
-		if (num7 != -1)
+		if (chosenWeapon != -1)
 		{
 			if (this.popUpStep == 1)
 			{
-				PlayerPrefs.SetInt("weapon1", num7);
-				this.weapon1 = num7;
+				PlayerPrefs.SetInt("weapon1", chosenWeapon);
+				this.weapon1 = chosenWeapon;
 			}
 			else
 			{
-				PlayerPrefs.SetInt("weapon2", num7);
-				this.weapon2 = num7;
+				PlayerPrefs.SetInt("weapon2", chosenWeapon);
+				this.weapon2 = chosenWeapon;
 			}
 			this.switchWeapon.loadWeapons();
 			if (this.popUpStep == this.switchWeapon.weaponIndex + 1)
 			{
 				this.switchWeapon.energy.current = 0;
 				this.switchWeapon.reloadActiveWeapon();
-				if (num7 == 3)
+				if (chosenWeapon == 3)
 				{
 					this.playerShootControl.texEnergyBar.texture = this.energyBad;
 				}
@@ -544,9 +501,8 @@ public class PausePage : MonoBehaviour
 			else
 			{
 				this.switchWeapon.energy2.current = 0;
-				int num8 = 0;
 				Rect pixelInset = this.switchWeapon.energyTex.pixelInset;
-				pixelInset.width = num8;
+				pixelInset.width = 0f;
 				this.switchWeapon.energyTex.pixelInset = pixelInset;
 			}
 		}

@@ -42,26 +42,21 @@ public class EndPage : MonoBehaviour
         {
             // adjust larger for larger screen
 
-            int _width = 700;
-
             // background
             var _bgPixelInset = background.pixelInset;
-            _bgPixelInset.width = _width;
+            _bgPixelInset.width = 700;
             background.pixelInset = _bgPixelInset;
 
-            var _bgX = -350;
             _bgPixelInset = background.pixelInset;
-            _bgPixelInset.x = _bgX;
+            _bgPixelInset.x = -350;
             background.pixelInset = _bgPixelInset;
 
-            var _bgHeight = 300;
             _bgPixelInset = background.pixelInset;
-            _bgPixelInset.height = _bgHeight;
+            _bgPixelInset.height = 300;
             background.pixelInset = _bgPixelInset;
 
-            var _bgY = -100;
             _bgPixelInset = background.pixelInset;
-            _bgPixelInset.y = _bgY;
+            _bgPixelInset.y = -100;
             background.pixelInset = _bgPixelInset;
 
 
@@ -116,9 +111,8 @@ public class EndPage : MonoBehaviour
 
             text.guiText.font = bigFont;
             
-            var _titleY = 130;
             _offset = text.guiText.pixelOffset;
-            _offset.y = _titleY;
+            _offset.y = 130;
             text.guiText.pixelOffset = _offset;
         }
 

@@ -127,7 +127,7 @@ public class UpgradeItems : MonoBehaviour
         GUI.DrawTexture (new Rect (10, y + 10, 50, 50), life);
 
         int price = 5000;
-        string tag = default(string);
+        string tag = null;
         if (PlayerPrefs.GetInt ("life", 0) == 0) {
             if (GUI.Button (new Rect (winPromptW - 110, y + 10, 100, 55), "Buy") && !isPopUp) {
                 if (currentMoney < price) {
@@ -305,11 +305,11 @@ public class UpgradeItems : MonoBehaviour
         int h = Screen.height - 100;
         int scrollW = 0;
 
-        int temp = totalH - h;
-        if (temp > 0) {
+        int maxScroll = totalH - h;
+        if (maxScroll > 0) {
             scrollW = 45;
-            if (scrollY > temp) {
-                scrollY = temp; 
+            if (scrollY > maxScroll) {
+                scrollY = maxScroll; 
             } else if (scrollY < 0) {
                 scrollY = 0;
             }

@@ -141,17 +141,17 @@ public class UpgradeItems1 : MonoBehaviour
 		Rect r = money.GetScreenRect(Camera.main);
 		fontHeight = (int) r.height ;
 		
-		int t = fontHeight* 3 ;
-		int yy = 0 - fontHeight*7;
+		int iconSize = fontHeight* 3 ;
+		int iconY = 0 - fontHeight*7;
 		
-		guiIcon1.pixelInset = new Rect(15, yy, t, t);  
-		guiSelected.pixelInset = new Rect(15, yy, t, t);  
-		guiIcon2.pixelInset= new Rect(15 + fontHeight*4  , yy, t, t);  
+		guiIcon1.pixelInset = new Rect(15, iconY, iconSize, iconSize);  
+		guiSelected.pixelInset = new Rect(15, iconY, iconSize, iconSize);  
+		guiIcon2.pixelInset= new Rect(15 + fontHeight*4  , iconY, iconSize, iconSize);  
 		
-		guiIcon3.pixelInset= new Rect(15 + fontHeight*8  , yy, t, t);  
-		guiIcon4.pixelInset= new Rect(15 + fontHeight*12  , yy, t, t);  
-		guiIcon5.pixelInset= new Rect(15 + fontHeight*16  , yy, t, t);  
-		guiIcon6.pixelInset= new Rect(15 + fontHeight*20  , yy, t, t);  
+		guiIcon3.pixelInset= new Rect(15 + fontHeight*8  , iconY, iconSize, iconSize);  
+		guiIcon4.pixelInset= new Rect(15 + fontHeight*12  , iconY, iconSize, iconSize);  
+		guiIcon5.pixelInset= new Rect(15 + fontHeight*16  , iconY, iconSize, iconSize);  
+		guiIcon6.pixelInset= new Rect(15 + fontHeight*20  , iconY, iconSize, iconSize);  
 		
 		totalH = fontHeight*8;
 	}
@@ -433,11 +433,11 @@ public class UpgradeItems1 : MonoBehaviour
 		else if (weapon1 == 2) notOwn+= " (" + MyString.STRING63 + " - 1)";
 		else if (rocketLevel > 0)
 		{
-			Vector2 vecc = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING82));
-			int widthh = (int) (vecc.x * 1.2f );
-			int heightt= (int) (vecc.y* 2);
+			Vector2 equipSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING82));
+			int equipWidth = (int) (equipSize.x * 1.2f );
+			int equipHeight= (int) (equipSize.y* 2);
 			
-			if (GUI.Button (new Rect (winPromptW - widthh - 10, y+heightt+30, widthh, heightt), MyString.STRING82 )  )
+			if (GUI.Button (new Rect (winPromptW - equipWidth - 10, y+equipHeight+30, equipWidth, equipHeight), MyString.STRING82 )  )
 			{
 				isPopUp = true;
 				popUpMode = PopUpMode.Switch;
@@ -518,18 +518,18 @@ public class UpgradeItems1 : MonoBehaviour
 		if (flameLevel <= 0) notOwn = string.Empty;
 		else notOwn = MyString.STRING49 + flameLevel.ToString();
 		 
-		string buttonTutt = MyString.STRING41;
+		string buttonText = MyString.STRING41;
 		string def2Text = MyString.STRING61 + " 20%";
 		
 		if (weapon2 == 3) notOwn+= " (" + MyString.STRING63 + " - 2)";
 		else if (weapon1 == 3) notOwn += " (" + MyString.STRING63 + "- 1)";
 		else if (flameLevel > 0)
 		{
-			Vector2 vecc = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING82));
-			int widthh = (int) (vecc.x * 1.2f );
-			int heightt= (int) (vecc.y* 2);
+			Vector2 equipSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING82));
+			int equipWidth = (int) (equipSize.x * 1.2f );
+			int equipHeight= (int) (equipSize.y* 2);
 			
-			if (GUI.Button (new Rect (winPromptW - widthh - 10, y+heightt+30, widthh, heightt), MyString.STRING82 )  )
+			if (GUI.Button (new Rect (winPromptW - equipWidth - 10, y+equipHeight+30, equipWidth, equipHeight), MyString.STRING82 )  )
 			{
 				isPopUp = true;
 				popUpMode = PopUpMode.Switch;
@@ -541,7 +541,7 @@ public class UpgradeItems1 : MonoBehaviour
 		
 		if (flameLevel > 0 )
 		{
-			buttonTutt = MyString.STRING48;
+			buttonText = MyString.STRING48;
 			startPrice = 1000;
 			if (flameLevel > 1)
 			{
@@ -557,10 +557,10 @@ public class UpgradeItems1 : MonoBehaviour
 		// button check	
 		if (flameLevel < MAX_LEVEL)
 		{
-			Vector2 vec = GUI.skin.button.CalcSize(new GUIContent(buttonTutt));
+			Vector2 vec = GUI.skin.button.CalcSize(new GUIContent(buttonText));
 			int width = (int) (vec.x * 1.2f );
 			int height= (int) (vec.y* 2);
-			if (GUI.Button (new Rect (winPromptW - width - 10, y+10, width, height), buttonTutt )  )
+			if (GUI.Button (new Rect (winPromptW - width - 10, y+10, width, height), buttonText )  )
 			{
 				if (!isPopUp)
 				{
@@ -613,11 +613,11 @@ public class UpgradeItems1 : MonoBehaviour
 		else if (weapon1 == 1) notOwn += " (" + MyString.STRING63 + " - 1)";
 		else if (rocketLevel > 0)
 		{
-			Vector2 vecc = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING82));
-			int widthh = (int) (vecc.x * 1.2f );
-			int heightt= (int) (vecc.y* 2);
+			Vector2 equipSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING82));
+			int equipWidth = (int) (equipSize.x * 1.2f );
+			int equipHeight= (int) (equipSize.y* 2);
 			
-			if (GUI.Button (new Rect (winPromptW - widthh - 10, y + heightt + 30, widthh, heightt), MyString.STRING82 )  )
+			if (GUI.Button (new Rect (winPromptW - equipWidth - 10, y + equipHeight + 30, equipWidth, equipHeight), MyString.STRING82 )  )
 			{
 				isPopUp = true;
 				popUpMode = PopUpMode.Switch;
@@ -805,7 +805,7 @@ public class UpgradeItems1 : MonoBehaviour
 		
 		int scaleSize = (int) (Screen.width *  0.33f);
 		
-		int width = (int) scaleSize;
+		int width = scaleSize;
 		int height = (int) (Screen.height *  0.33f);
 		
 		if (currentMoney < popUpPrice) height+= 40;
