@@ -126,12 +126,12 @@ public class StingflyUpdate
 						Debug.Log("seed: " + seed);
 						if(seed > 1)
 						{
-							float cc = 0.1f * Random.Range(1, 9);
+							float offsetZ = 0.1f * Random.Range(1, 9);
 							
 							if(player.position.z < transform.position.z)
-								cc = -cc;
+								offsetZ = -offsetZ;
 							
-							nextPos = player.position + new Vector3(0,0.3f,cc);
+							nextPos = player.position + new Vector3(0,0.3f,offsetZ);
 							
 							attackMode = 1;
 						}
@@ -166,7 +166,7 @@ public class StingflyUpdate
 	public bool CheckIncomingWeapon()
 	{
 		var colliders = Physics.OverlapSphere(transform.position, 2);
-		bool check = false;
+		bool isIncoming = false;
 		foreach(Collider col in colliders)
 		{
 			if(col.tag == "Weapon")
@@ -184,17 +184,17 @@ public class StingflyUpdate
 						moveTo = 1;
 				}
 				
-				Vector3 temp = transform.position;
+				Vector3 position = transform.position;
 				
-				temp.z = transform.position.z + moveTo * speed * Time.deltaTime;
+				position.z += moveTo * speed * Time.deltaTime;
 				
-				transform.position = temp;
+				transform.position = position;
 				
-				check = true;
+				isIncoming = true;
 				break;
 			}
 		}
-		return check;
+		return isIncoming;
 	}
 	
 	public void OnTriggerEnter(Collider otherObject)
@@ -245,9 +245,9 @@ public class StingflyUpdate
 			
 		if (lineRenderer != null)
 		{
-			var hhh = healthBar * health / fullHealth;
-			lineRenderer.SetPosition(0, new Vector3(0, 0.3f, hhh));
-			lineRenderer.SetPosition(1, new Vector3(0, 0.3f, -hhh));
+			var length = healthBar * health / fullHealth;
+			lineRenderer.SetPosition(0, new Vector3(0, 0.3f, length));
+			lineRenderer.SetPosition(1, new Vector3(0, 0.3f, -length));
 		}
 	}
 }

@@ -25,9 +25,9 @@ public class DragonflyUpdate : MonoBehaviour {
 
 	public virtual void Start() {
 		// Setting the speed of the wings animation
-		float temp = animation["fly"].length / walkAnim;
+		float animSpeed = animation["fly"].length / walkAnim;
 		foreach (AnimationState state in animation) {
-			state.speed = temp;
+			state.speed = animSpeed;
 		}
 		player = GameObject.FindGameObjectWithTag("Player").transform;
 		lineRenderer = (LineRenderer)gameObject.GetComponent("LineRenderer");
@@ -68,19 +68,17 @@ public class DragonflyUpdate : MonoBehaviour {
 	}
 	public virtual void  RoutineMove () {
 		// Bouncing across the screen
-		float temp = speed * Time.deltaTime;
+		float step = speed * Time.deltaTime;
 		if (isUp) {
-			transform.position = new Vector3(transform.position.x, transform.position.y + temp, transform.position.z);
+			transform.position = new Vector3(transform.position.x, transform.position.y + step, transform.position.z);
 			if (transform.position.y > maxY) {
-				float index = maxY;
-				transform.position = new Vector3(transform.position.x, index, transform.position.z);
+				transform.position = new Vector3(transform.position.x, maxY, transform.position.z);
 				isUp = false;
 			}
 		} else {
-			transform.position = new Vector3(transform.position.x, transform.position.y - temp, transform.position.z);
+			transform.position = new Vector3(transform.position.x, transform.position.y - step, transform.position.z);
 			if (transform.position.y < minY) {
-				float index = minY;
-				transform.position = new Vector3(transform.position.x, index, transform.position.z);
+				transform.position = new Vector3(transform.position.x, minY, transform.position.z);
 				isUp = true;
 			}
 		}
@@ -90,10 +88,10 @@ public class DragonflyUpdate : MonoBehaviour {
 		Collider[] objects = Physics.OverlapSphere(transform.position, 2);
 		var i = 0;
 		while (i < objects.Length) {
-			var obj = objects[i];
-			if (obj.tag == "Weapon") {
-				var distance = Mathf.Abs(transform.position.z - obj.transform.position.z);
-				var fireDest = obj.transform.position + distance * obj.transform.forward;
+			var other = objects[i];
+			if (other.tag == "Weapon") {
+				var distance = Mathf.Abs(transform.position.z - other.transform.position.z);
+				var fireDest = other.transform.position + distance * other.transform.forward;
 				if (fireDest.y > transform.position.y)
 					isUp = false;
 				else

@@ -71,10 +71,8 @@ public class FlyingFishUpdate : MonoBehaviour
             {
                 if (!(Mathf.Abs(this.player.position.z - this.transform.position.z) >= 0.8f))
                 {
-                    Transform laserTransform;
-                    BombLaserUpdate laserUpdate;
-                    laserTransform = ((Transform)(Instantiate(this.laser, this.transform.position - new Vector3(0, 0.5f, 0), Quaternion.identity)));
-                    laserUpdate = (BombLaserUpdate)laserTransform.GetComponent("BombLaserUpdate");
+                    Transform laserTransform = (Transform)Instantiate(this.laser, this.transform.position - new Vector3(0, 0.5f, 0), Quaternion.identity);
+                    BombLaserUpdate laserUpdate = (BombLaserUpdate)laserTransform.GetComponent("BombLaserUpdate");
                     laserUpdate.maxDistance = this.bombDistance;
                     this.lastShoot = this.shootDelay;
                 }

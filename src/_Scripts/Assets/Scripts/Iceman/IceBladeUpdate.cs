@@ -23,9 +23,8 @@ public class IceBladeUpdate : MonoBehaviour
     {
         if (this.isGrowing)
         {
-            float newY = this.transform.localScale.y + this.yScale * Time.deltaTime / this.growTime;
             Vector3 scale = this.transform.localScale;
-            scale.y = newY;
+            scale.y += this.yScale * Time.deltaTime / this.growTime;
             this.transform.localScale = scale;
             if (!(this.transform.localScale.y < this.yScale))
                 this.isGrowing = false;

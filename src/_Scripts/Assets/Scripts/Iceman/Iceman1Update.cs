@@ -102,16 +102,14 @@ public class Iceman1Update : MonoBehaviour
         float playerZ = this.player.position.z;
         int layerMask = 2048;
         RaycastHit hit;
-        Transform blade;
-        IceBladeUpdate bladeUpdate;
         Vector3 start = new Vector3(this.transform.position.x, this.transform.position.y + 2, playerZ);
         Vector3 end = new Vector3(this.transform.position.x, this.transform.position.y - 2, playerZ);
         Debug.Log("Start: " + start + ", End: " + end);
         if (Physics.Linecast(start, end, out hit, layerMask))
         {
             start.y = start.y - hit.distance;
-            blade = ((Transform)(Instantiate(this.iceBlade, start, this.transform.rotation)));
-            bladeUpdate = (IceBladeUpdate)blade.GetComponent("IceBladeUpdate");
+            Transform blade = (Transform)Instantiate(this.iceBlade, start, this.transform.rotation);
+            IceBladeUpdate bladeUpdate = (IceBladeUpdate)blade.GetComponent("IceBladeUpdate");
             bladeUpdate.yScale = 1;
             bladeUpdate.lifeTime = this.attackTime;
             bladeUpdate.growTime = 0.3f;
@@ -120,12 +118,12 @@ public class Iceman1Update : MonoBehaviour
     }
     public virtual void CreateDeffendIce()
     {
-        Transform blade = ((Transform)(Instantiate(this.iceBlade, this.transform.position + this.transform.forward * 1, this.transform.rotation)));
+        Transform blade = (Transform)Instantiate(this.iceBlade, this.transform.position + this.transform.forward * 1, this.transform.rotation);
         IceBladeUpdate bladeUpdate = (IceBladeUpdate)blade.GetComponent("IceBladeUpdate");
         bladeUpdate.yScale = 3;
         bladeUpdate.lifeTime = this.deffendTime;
         bladeUpdate.growTime = 0.1f;
-        blade = ((Transform)(Instantiate(this.iceBlade, this.transform.position + this.transform.forward * 0.7f, this.transform.rotation)));
+        blade = (Transform)Instantiate(this.iceBlade, this.transform.position + this.transform.forward * 0.7f, this.transform.rotation);
         bladeUpdate = (IceBladeUpdate)blade.GetComponent("IceBladeUpdate");
         bladeUpdate.yScale = 2;
         bladeUpdate.lifeTime = this.deffendTime;
