@@ -109,17 +109,15 @@ public class StingLevelController : MonoBehaviour {
 		float dy = land1.position.y;
 		land1.position=Vector3.Lerp(land1.position,new Vector3(land1.position.x,landY,land1.position.z),1*Time.deltaTime);
 		dy = land1.position.y-dy;
-		float dL2y = land2.position.y+dy;
 		
 		Vector3 land2Position = land2.position;
-		land2Position.y=dL2y;
+		land2Position.y+=dy;
 		land2.position=land2Position;
 		if (playerScript.isGrounded)
 			if (player.position.z<11)
 				if (player.position.z>3.6f){
-					float dpy = player.position.y+dy;
 					Vector3 playerPosition = player.position;
-					playerPosition.y=dpy;
+					playerPosition.y+=dy;
 					player.position=playerPosition;
 			}
 		if (Mathf.Abs(land1.position.y - landY) < 0.1f)step=6;

@@ -182,25 +182,25 @@ public class StageOneDirector : MonoBehaviour
 	{
 		GUI.skin = skin;
 		
-		int s0 = Screen.width - 10;
-		int s1 = Screen.height - 10;
+		int boxWidth = Screen.width - 10;
+		int boxHeight = Screen.height - 10;
 		
 		float x = Screen.width/2;
 		float y = Screen.height/2;
 		
-		int xx = s0/2;
-		int yy = s1/2;
+		int halfWidth = boxWidth/2;
+		int halfHeight = boxHeight/2;
 		
-		Rect r = new Rect(x-xx, y-yy, s0, s1);
+		Rect r = new Rect(x-halfWidth, y-halfHeight, boxWidth, boxHeight);
 		GUI.BeginGroup(r);
-		GUI.Box (new Rect(0,30,s0,s1), MyString.STRING18);
+		GUI.Box (new Rect(0,30,boxWidth,boxHeight), MyString.STRING18);
 		
-		Vector2 v = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
+		Vector2 buttonSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
 		
-		float w = v.x * 1.5f;
-		float h = v.y * 2;
+		float w = buttonSize.x * 1.5f;
+		float h = buttonSize.y * 2;
 		
-		if(GUI.Button(new Rect(xx-w/2,s1-h-20,w,h),MyString.STRING14))
+		if(GUI.Button(new Rect(halfWidth-w/2,boxHeight-h-20,w,h),MyString.STRING14))
 		{
 			mainCamera.start = true;
 			step = 1;

@@ -29,17 +29,15 @@ public class Tutorial1 : MonoBehaviour {
 		ResizeTextures();
 		anim2 = (VectorAnimation)arrow2.GetComponent("VectorAnimation");
 		tex2 = (GUITexture)arrow2.GetComponent("GUITexture");
-		float leftX = texLeft.pixelInset.width;
 		Rect inset2 = tex2.pixelInset;
-		inset2.x = leftX;
+		inset2.x = texLeft.pixelInset.width;
 		tex2.pixelInset = inset2;
 		anim2.start.x = tex2.pixelInset.x + 50;
 		anim2.AdjustAnimation();
 		anim3 = (VectorAnimation)arrow.GetComponent("VectorAnimation");
 		tex3 = (GUITexture)arrow.GetComponent("GUITexture");
-		float rightX = 0 - texRight.pixelInset.width - 64;
 		Rect inset3 = tex3.pixelInset;
-		inset3.x = rightX;
+		inset3.x = -texRight.pixelInset.width - 64;
 		tex3.pixelInset = inset3;
 		anim3.start.x = tex3.pixelInset.x - 50;
 		anim3.AdjustAnimation();
@@ -52,7 +50,7 @@ public class Tutorial1 : MonoBehaviour {
 		int quarterWidth = Screen.width / 4;
 		int quarterHeight = Screen.height / 4;
 		Rect rightInset = texRight.pixelInset;
-		rightInset.x = 0 - quarterWidth;
+		rightInset.x = -quarterWidth;
 		texRight.pixelInset = rightInset;
 		rightInset = texRight.pixelInset;
 		rightInset.width = quarterWidth;
@@ -154,11 +152,9 @@ public class Tutorial1 : MonoBehaviour {
 		ballUpdate.lifeTime = 9999;
 		ballUpdate.score = 1;
 		ball.AddComponent("BallTutorial");
-		GameObject gameObject = (GameObject)Instantiate(ball, player.transform.position + new Vector3(0, 0.2f, -2), transform.rotation);
-		GameObject gameObject2 = (GameObject)Instantiate(ball, player.transform.position + new Vector3(0, 0.2f, 2), transform.rotation);
-		GameObject gameObject3 = (GameObject)Instantiate(ball, player.transform.position + new Vector3(0, 1, -1), transform.rotation);
-		GameObject gameObject4 = (GameObject)Instantiate(ball, player.transform.position + new Vector3(0, 1, 1), transform.rotation);
-	}
-	public Tutorial1() {
+		Instantiate(ball, player.transform.position + new Vector3(0, 0.2f, -2), transform.rotation);
+		Instantiate(ball, player.transform.position + new Vector3(0, 0.2f, 2), transform.rotation);
+		Instantiate(ball, player.transform.position + new Vector3(0, 1, -1), transform.rotation);
+		Instantiate(ball, player.transform.position + new Vector3(0, 1, 1), transform.rotation);
 	}
 }

@@ -38,6 +38,4 @@ public class Tutorial2 : MonoBehaviour {
 	}
 	public virtual void Update() {
 	}
-	public Tutorial2() {
-	}
 }

@@ -47,16 +47,16 @@ public class Tutorial4 : MonoBehaviour {
 		}
 	}
 	public virtual void UpdateStep4() {
-		Vector3 position = land1.position;
+		Vector3 oldPos = land1.position;
 		land1.position = Vector3.Lerp(land1.position, land1Pos, 3 * Time.deltaTime);
-		portal.position = portal.position + (land1.position - position);
+		portal.position += land1.position - oldPos;
 	}
 	public virtual void UpdateStep3() {
 		wall1.position = Vector3.Lerp(wall1.position, wall1Pos, 5 * Time.deltaTime);
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Enemy");
-		if (array == null) {
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+		if (enemies == null) {
 			step = 4;
-		} else if (array.Length == 0) {
+		} else if (enemies.Length == 0) {
 			step = 4;
 		}
 	}
@@ -72,9 +72,8 @@ public class Tutorial4 : MonoBehaviour {
 	}
 	public virtual void UpdateStep0() {
 		if (arrow1 != null) {
-			float x = arrow1.pixelInset.x - arrowSpeed * Time.deltaTime;
 			Rect inset = arrow1.pixelInset;
-			inset.x = x;
+			inset.x -= arrowSpeed * Time.deltaTime;
 			arrow1.pixelInset = inset;
 			if (arrow1.pixelInset.x < arrow1XEnd) {
 				Rect resetInset = arrow1.pixelInset;

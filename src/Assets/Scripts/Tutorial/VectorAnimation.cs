@@ -19,13 +19,11 @@ public class VectorAnimation : MonoBehaviour {
 		guiTexture.color = color;
 	}
 	public virtual void Update() {
-		float x = start.x + (end.x - start.x) * currentTime / time;
 		Rect inset = guiTexture.pixelInset;
-		inset.x = x;
+		inset.x = start.x + (end.x - start.x) * currentTime / time;
 		guiTexture.pixelInset = inset;
-		float y = start.y + (end.y - start.y) * currentTime / time;
 		inset = guiTexture.pixelInset;
-		inset.y = y;
+		inset.y = start.y + (end.y - start.y) * currentTime / time;
 		guiTexture.pixelInset = inset;
 		if (currentTime < time) currentTime += Time.deltaTime;
 		else currentTime = 0;

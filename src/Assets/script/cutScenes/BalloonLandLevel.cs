@@ -178,10 +178,10 @@ public class BalloonLandLevel : MonoBehaviour
         int y = height / 2;
         GUI.BeginGroup(new Rect(x1 - x, y1 - y, width, height));
         GUI.Box(new Rect(0, 30, width, height), MyString.STRING25);
-        Vector2 ss2 = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
-        float x2 = ss2.x*1.5f;
-        float y2 = ss2.y * 2;
-        if (GUI.Button(new Rect(x - (x2 / 2), height - y2 - 20, x2, y2), MyString.STRING14))
+        Vector2 buttonSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
+        float buttonWidth = buttonSize.x*1.5f;
+        float buttonHeight = buttonSize.y * 2;
+        if (GUI.Button(new Rect(x - (buttonWidth / 2), height - buttonHeight - 20, buttonWidth, buttonHeight), MyString.STRING14))
         {
             mainCamera.start = true;
             step = 1;
