@@ -7,7 +7,7 @@ public class Debugging : MonoBehaviour {
 	public static object TEXT; 
 	
 	void Update () {
-		guiText.text = (string)Boo.Lang.Runtime.RuntimeServices.Coerce(TEXT, typeof(string));	
+		guiText.text = TEXT == null ? null : TEXT.ToString();	
 	}
 	
 	

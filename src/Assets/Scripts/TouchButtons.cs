@@ -4,7 +4,6 @@ using System;
 
 using UnityEngine;
 
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class TouchButtons : MonoBehaviour

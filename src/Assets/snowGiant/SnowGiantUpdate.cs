@@ -64,16 +64,11 @@ public class SnowGiantUpdate : MonoBehaviour
 		{
 			fullHealth = health;
 		}
-		float num = animation["walk"].length / walkAnim;
-		animation["walk"].speed = num;
-		num = animation["pre_jump"].length / preJumpAnim;
-		animation["pre_jump"].speed = num;
-		num = animation["attack"].length / attackAnim;
-		animation["attack"].speed = num;
-		num = animation["post_attack"].length / postAttackAnim;
-		animation["post_attack"].speed = num;
-		num = animation["die"].length / dieAnim;
-		animation["die"].speed = num;
+		animation["walk"].speed = animation["walk"].length / walkAnim;
+		animation["pre_jump"].speed = animation["pre_jump"].length / preJumpAnim;
+		animation["attack"].speed = animation["attack"].length / attackAnim;
+		animation["post_attack"].speed = animation["post_attack"].length / postAttackAnim;
+		animation["die"].speed = animation["die"].length / dieAnim;
 		if (transform.rotation.eulerAngles.y < 1f)
 		{
 			nextZ = maxZ;
@@ -132,16 +127,15 @@ public class SnowGiantUpdate : MonoBehaviour
 	public virtual bool IsGrounded(bool adjust)
 	{
 		RaycastHit raycastHit = default(RaycastHit);
-		Vector3 vector2 = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
-		float num = yToLand + 0.5f;
-		if (Physics.Raycast(vector2, -Vector3.up, out raycastHit, num) && raycastHit.collider.tag == "Ground")
+		Vector3 origin = new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z);
+		float rayLength = yToLand + 0.5f;
+		if (Physics.Raycast(origin, -Vector3.up, out raycastHit, rayLength) && raycastHit.collider.tag == "Ground")
 		{
 			if (adjust)
 			{
 				UnityEngine.Debug.Log("Hit tag: " + raycastHit.collider.tag);
-				float num2 = transform.position.y + (num - raycastHit.distance);
 				Vector3 position = transform.position;
-				position.y = num2;
+				position.y += rayLength - raycastHit.distance;
 				transform.position = position;
 			}
 			return true;
@@ -156,17 +150,17 @@ public class SnowGiantUpdate : MonoBehaviour
 			return;
 		}
 		state = SnowGiantState.PostAttack;
-		Vector3 vector = new Vector3(0f, 0.3f, -0.4f);
+		Vector3 spawnOffset = new Vector3(0f, 0.3f, -0.4f);
 		if (Mathf.Abs(transform.rotation.eulerAngles.y) < 5f)
 		{
-			vector.z = 0.4f;
+			spawnOffset.z = 0.4f;
 		}
-		Transform bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + vector, transform.rotation);
+		Transform bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + spawnOffset, transform.rotation);
 		BombLaser2Update component = bomb.GetComponent("BombLaser2Update") as BombLaser2Update;
 		component.speedY = 0f;
 		component.speedZ = 0f;
 		component.gravity = 1f;
-		bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + vector, transform.rotation);
+		bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + spawnOffset, transform.rotation);
 		component = bomb.GetComponent("BombLaser2Update") as BombLaser2Update;
 		component.speedY = UnityEngine.Random.Range(0.3f, 0.5f);
 		component.speedZ = UnityEngine.Random.Range(attackDistance * 0.1f, attackDistance * 0.2f);
@@ -175,7 +169,7 @@ public class SnowGiantUpdate : MonoBehaviour
 			component.speedZ = 0f - component.speedZ;
 		}
 		component.gravity = 1f;
-		bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + vector, transform.rotation);
+		bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + spawnOffset, transform.rotation);
 		component = bomb.GetComponent("BombLaser2Update") as BombLaser2Update;
 		component.speedY = UnityEngine.Random.Range(0.5f, 1f);
 		component.speedZ = UnityEngine.Random.Range(attackDistance * 0.2f, attackDistance * 0.4f);
@@ -184,7 +178,7 @@ public class SnowGiantUpdate : MonoBehaviour
 			component.speedZ = 0f - component.speedZ;
 		}
 		component.gravity = 1f;
-		bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + vector, transform.rotation);
+		bomb = (Transform)UnityEngine.Object.Instantiate(laser, transform.position + spawnOffset, transform.rotation);
 		component = bomb.GetComponent("BombLaser2Update") as BombLaser2Update;
 		component.speedY = UnityEngine.Random.Range(0.5f, 1f);
 		component.speedZ = UnityEngine.Random.Range(attackDistance * 0.4f, attackDistance * 0.6f);
@@ -220,9 +214,9 @@ public class SnowGiantUpdate : MonoBehaviour
 		{
 			if (transform.position.z < minZ)
 			{
-				float num = Vector3.Distance(transform.position, player.position);
-				UnityEngine.Debug.Log("Distance: " + num);
-				if (num < attackDistance && player.position.z < transform.position.z)
+				float distance = Vector3.Distance(transform.position, player.position);
+				UnityEngine.Debug.Log("Distance: " + distance);
+				if (distance < attackDistance && player.position.z < transform.position.z)
 				{
 					state = SnowGiantState.Idle;
 					PreJump();
@@ -236,8 +230,8 @@ public class SnowGiantUpdate : MonoBehaviour
 		}
 		else if (Mathf.Abs(transform.eulerAngles.y - 0f) < 5f && transform.position.z > maxZ)
 		{
-			float num = Vector3.Distance(transform.position, player.position);
-			if (num < attackDistance && player.position.z > transform.position.z)
+			float distance = Vector3.Distance(transform.position, player.position);
+			if (distance < attackDistance && player.position.z > transform.position.z)
 			{
 				state = SnowGiantState.Idle;
 				PreJump();
@@ -260,17 +254,15 @@ public class SnowGiantUpdate : MonoBehaviour
 		animation.Play("walk");
 		if (nextZ == maxZ)
 		{
-			float num = transform.position.z + speed * Time.deltaTime;
 			Vector3 position = transform.position;
-			position.z = num;
+			position.z += speed * Time.deltaTime;
 			transform.position = position;
 		}
 		else
 		{
-			float num2 = transform.position.z - speed * Time.deltaTime;
-			Vector3 position2 = transform.position;
-			position2.z = num2;
-			transform.position = position2;
+			Vector3 position = transform.position;
+			position.z -= speed * Time.deltaTime;
+			transform.position = position;
 		}
 		CheckRotation();
 	}
@@ -321,9 +313,8 @@ public class SnowGiantUpdate : MonoBehaviour
 			{
 				animation.Play("jumping");
 				ySpeed += yGravity * Time.deltaTime;
-				float num4 = transform.position.y - ySpeed;
 				Vector3 position = transform.position;
-				position.y = num4;
+				position.y -= ySpeed;
 				transform.position = position;
 				if (IsGrounded(true))
 				{
@@ -347,9 +338,9 @@ public class SnowGiantUpdate : MonoBehaviour
 						state = SnowGiantState.Idle;
 						return;
 					}
-					float f = Vector3.Distance(transform.position, player.position);
-					UnityEngine.Debug.Log("DISTACE AFTER ROTATION: " + f);
-					if (f < attackDistance)
+					float distance = Vector3.Distance(transform.position, player.position);
+					UnityEngine.Debug.Log("DISTACE AFTER ROTATION: " + distance);
+					if (distance < attackDistance)
 					{
 						UnityEngine.Debug.Log("ATTACK AFTER ROTATION");
 						if (Mathf.Abs(transform.eulerAngles.y - 180f) < 5f)
@@ -396,10 +387,9 @@ public class SnowGiantUpdate : MonoBehaviour
 				if (state == SnowGiantState.Die && !IsGrounded(true))
 				{
 					ySpeed += yGravity * Time.deltaTime;
-					float num5 = transform.position.y - ySpeed;
-					Vector3 position2 = transform.position;
-					position2.y = num5;
-					transform.position = position2;
+					Vector3 position = transform.position;
+					position.y -= ySpeed;
+					transform.position = position;
 				}
 			}
 		}
@@ -445,20 +435,20 @@ public class SnowGiantUpdate : MonoBehaviour
 	{
 		if (lineRenderer != null)
 		{
-			float num = healthBar * health / fullHealth;
-			lineRenderer.SetPosition(0, new Vector3(0f, 1f, 0f + num));
-			lineRenderer.SetPosition(1, new Vector3(0f, 1f, 0f - num));
+			float offset = healthBar * health / fullHealth;
+			lineRenderer.SetPosition(0, new Vector3(0f, 1f, 0f + offset));
+			lineRenderer.SetPosition(1, new Vector3(0f, 1f, 0f - offset));
 		}
 	}
 
 	public virtual void Die()
 	{
-		Vector3 vector = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-		UnityEngine.Object.Instantiate(iceExplode, vector, transform.rotation);
-		vector.z += 0.2f;
-		UnityEngine.Object.Instantiate(iceExplode, vector, transform.rotation);
-		vector.z -= 0.4f;
-		UnityEngine.Object.Instantiate(iceExplode, vector, transform.rotation);
+		Vector3 position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		UnityEngine.Object.Instantiate(iceExplode, position, transform.rotation);
+		position.z += 0.2f;
+		UnityEngine.Object.Instantiate(iceExplode, position, transform.rotation);
+		position.z -= 0.4f;
+		UnityEngine.Object.Instantiate(iceExplode, position, transform.rotation);
 		UnityEngine.Object.Destroy(gameObject);
 	}
 
@@ -497,10 +487,10 @@ public class SnowGiantUpdate : MonoBehaviour
 
 	public virtual bool CheckIncomingWeapon()
 	{
-		Collider[] array = Physics.OverlapSphere(transform.position + transform.forward * 2f, 2f);
-		for (int num = 0; num < array.Length; num++)
+		Collider[] colliders = Physics.OverlapSphere(transform.position + transform.forward * 2f, 2f);
+		for (int i = 0; i < colliders.Length; i++)
 		{
-			Collider collider = array[num];
+			Collider collider = colliders[i];
 			if (collider.tag == "Weapon")
 			{
 				UnityEngine.Debug.Log("There is incoming weapon");

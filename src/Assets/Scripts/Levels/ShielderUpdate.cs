@@ -1,6 +1,4 @@
 using System;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 [UnityEngine.RequireComponent(typeof(UnityEngine.LineRenderer))]
@@ -32,14 +30,11 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
 
   public virtual void Start()
   {
-    player = ((UnityEngine.Transform)(((UnityEngine.GameObject)(UnityEngine.GameObject.FindGameObjectWithTag("Player"))).transform));
-    float animTime = ((float)(((UnityEngine.AnimationState)(body.animation["walk"])).length)) / walkAnim;
-    System.Collections.IEnumerator animStates = UnityRuntimeServices.GetEnumerator(body.animation);
-    while (animStates.MoveNext())
+    player = UnityEngine.GameObject.FindGameObjectWithTag("Player").transform;
+    float animTime = body.animation["walk"].length / walkAnim;
+    foreach (UnityEngine.AnimationState makeWalk in body.animation)
     {
-      UnityEngine.AnimationState makeWalk = ((UnityEngine.AnimationState)(RuntimeServices.Coerce(animStates.Current, typeof(UnityEngine.AnimationState))));
       makeWalk.speed = animTime;
-      UnityRuntimeServices.Update(animStates, makeWalk);
     }
     xRotArmIdle = rightArm.eulerAngles.x;
     lineRenderer = ((UnityEngine.LineRenderer)(gameObject.GetComponent("LineRenderer")));
@@ -97,7 +92,7 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
             yRot = 90;
           }
           body.rotation = UnityEngine.Quaternion.Lerp(body.rotation, UnityEngine.Quaternion.Euler(0, yRot, 0), (rotSpeed * UnityEngine.Time.deltaTime));
-          if ((((float)(UnityEngine.Mathf.Abs((yRot - body.eulerAngles.y)))) < 5))
+          if ((UnityEngine.Mathf.Abs((yRot - body.eulerAngles.y)) < 5))
           {
             body.rotation = UnityEngine.Quaternion.Euler(0, yRot, 0);
             isRotating = false;
@@ -115,13 +110,12 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
           yRot = 270;
         }
         body.rotation = UnityEngine.Quaternion.Lerp(body.rotation, UnityEngine.Quaternion.Euler(0, yRot, 0), (rotSpeed * UnityEngine.Time.deltaTime));
-        if ((((float)(UnityEngine.Mathf.Abs((yRot - body.eulerAngles.y)))) < 5))
+        if ((UnityEngine.Mathf.Abs((yRot - body.eulerAngles.y)) < 5))
         {
           body.rotation = UnityEngine.Quaternion.Euler(0, yRot, 0);
           attackMode = 2;
-          float yRotArm = 0;
           UnityEngine.Vector3 eulerArm = rightArm.eulerAngles;
-          eulerArm.x = yRotArm;
+          eulerArm.x = 0;
           rightArm.eulerAngles = eulerArm;
           countTime = 0;
           body.animation.Stop();
@@ -165,11 +159,10 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
         if ((countTime >= attackingTime))
         {
           attackMode = 0;
-          float yRotArm = xRotArmIdle;
           UnityEngine.Vector3 eulerArm = rightArm.eulerAngles;
-          eulerArm.x = yRotArm;
+          eulerArm.x = xRotArmIdle;
           rightArm.eulerAngles = eulerArm;
-          countTime = ((float)(UnityEngine.Random.Range(5, 15))) * 0.1f;
+          countTime = UnityEngine.Random.Range(5, 15) * 0.1f;
         }
       }
     }
@@ -223,30 +216,14 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   }
   public virtual System.Collections.IEnumerator HitAnimation()
   {
-    {
-      animating = true;
-      UnityEngine.Color front = UnityEngine.Color.red;
-      UnityEngine.Color back = UnityEngine.Color.red;
-      lineRenderer.SetColors(front, back);
-    }
+    animating = true;
+    lineRenderer.SetColors(UnityEngine.Color.red, UnityEngine.Color.red);
     yield return new UnityEngine.WaitForSeconds(0.2f);
-    {
-      UnityEngine.Color front = UnityEngine.Color.green;
-      UnityEngine.Color back = UnityEngine.Color.green;
-      lineRenderer.SetColors(front, back);
-    }
+    lineRenderer.SetColors(UnityEngine.Color.green, UnityEngine.Color.green);
     yield return new UnityEngine.WaitForSeconds(0.2f);
-    {
-      UnityEngine.Color front = UnityEngine.Color.red;
-      UnityEngine.Color back = UnityEngine.Color.red;
-      lineRenderer.SetColors(front, back);
-    }
+    lineRenderer.SetColors(UnityEngine.Color.red, UnityEngine.Color.red);
     yield return new UnityEngine.WaitForSeconds(0.2f);
-    {
-      UnityEngine.Color front = UnityEngine.Color.green;
-      UnityEngine.Color back = UnityEngine.Color.green;
-      lineRenderer.SetColors(front, back);
-    }
+    lineRenderer.SetColors(UnityEngine.Color.green, UnityEngine.Color.green);
     animating = false;
   }
   public virtual void UpdateHealthBar()

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 using System;
 
 [Serializable]
@@ -116,9 +114,8 @@ public class Boss1Update : MonoBehaviour
 	{
 		Debug.Log("InitGroundPos");
 		Ray ray=new Ray(transform.position+new Vector3(0,rayOffset,0),new Vector3(0,-1,0));
-		RaycastHit[] hits=null;
-		hits=Physics.RaycastAll(ray,5);
-		Debug.Log(RuntimeServices.op_Addition("Num of hits: ",hits.Length));
+		RaycastHit[] hits=Physics.RaycastAll(ray,5);
+		Debug.Log("Num of hits: "+hits.Length);
 		for(int i=0;i<hits.Length;i++)
 		{
 			if(hits[i].transform.tag=="Ground" && (distanceToGround>hits[i].distance))
@@ -132,15 +129,13 @@ public class Boss1Update : MonoBehaviour
 	public virtual void AdjustGroundPos()
 	{
 		Ray ray=new Ray(transform.position+new Vector3(0,rayOffset,0),new Vector3(0,-1,0));
-		RaycastHit[] hits=null;
-		hits=Physics.RaycastAll(ray,distanceToGround+0.5f);
+		RaycastHit[] hits=Physics.RaycastAll(ray,distanceToGround+0.5f);
 		for(int i=0;i<hits.Length;i++)
 		{
 			if(hits[i].transform.tag=="Ground" && (hits[i].distance<distanceToGround))
 			{
-				float newY=transform.position.y+(distanceToGround-hits[i].distance);
 				Vector3 pos=transform.position;
-				pos.y=newY;
+				pos.y+=distanceToGround-hits[i].distance;
 				transform.position=pos;
 				break;
 			}
@@ -155,7 +150,7 @@ public class Boss1Update : MonoBehaviour
 		{
 			for(int i=0;i<positions.Length;i++)
 			{
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("i: ",i),", distance: "),Vector3.Distance(player.position,positions[i])));
+				Debug.Log("i: "+i+", distance: "+Vector3.Distance(player.position,positions[i]));
 				if(Vector3.Distance(player.position,positions[i])>maxDistanceToPlayer)
 				{
 					nextPos.Add(i);
@@ -164,11 +159,11 @@ public class Boss1Update : MonoBehaviour
 		}
 		if(nextPos.length>0)
 		{
-			int index1=UnityEngine.Random.Range(0,nextPos.length);
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("index: ",index1),", newPos: "),nextPos[index1]));
-			if(!(RuntimeServices.EqualityOperator(currentPos,nextPos[index1])))
+			int index=UnityEngine.Random.Range(0,nextPos.length);
+			Debug.Log("index: "+index+", newPos: "+nextPos[index]);
+			if(currentPos!=(int)nextPos[index])
 			{
-				currentPos=RuntimeServices.UnboxInt32(nextPos[index1]);
+				currentPos=(int)nextPos[index];
 				return true;
 			}
 		}
@@ -240,10 +235,10 @@ public class Boss1Update : MonoBehaviour
 				else
 				{
 					Vector3 pos=transform.position;
-					pos.y=transform.position.y+(vSpeed*Time.deltaTime);
+					pos.y+=vSpeed*Time.deltaTime;
 					transform.position=pos;
 					pos=transform.position;
-					pos.z=transform.position.z+(hSpeed*Time.deltaTime);
+					pos.z+=hSpeed*Time.deltaTime;
 					transform.position=pos;
 					vSpeed-=(gravity*Time.deltaTime);
 					t-=Time.deltaTime;
@@ -278,16 +273,14 @@ public class Boss1Update : MonoBehaviour
 		{
 			if(player.position.z>transform.position.z)
 			{
-				int eAngles=0;
 				Vector3 angles=transform.eulerAngles;
-				angles.y=eAngles;
+				angles.y=0;
 				transform.eulerAngles=angles;
 			}
 			else
 			{
-				int eAngles=180;
 				Vector3 angles=transform.eulerAngles;
-				angles.y=eAngles;
+				angles.y=180;
 				transform.eulerAngles=angles;
 			}
 		}
@@ -347,9 +340,8 @@ public class Boss1Update : MonoBehaviour
 		{
 			t=2*delta-t;
 		}
-		float dis1=pos.z-this.transform.position.z;
-		hSpeed=dis1/t;
-		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("V: ",vSpeed),", H: "),hSpeed));
+		hSpeed=(pos.z-this.transform.position.z)/t;
+		Debug.Log("V: "+vSpeed+", H: "+hSpeed);
 	}
 
 

@@ -31,9 +31,8 @@ public class BossLifeUpdate : MonoBehaviour
 		if(boss1.health<prevHealth)
 		{
 			prevHealth=boss1.health;
-			float width=texMaxLen*boss1.health/maxHealth;
 			Rect inset=guiTexture.pixelInset;
-			inset.width=width;
+			inset.width=texMaxLen*boss1.health/maxHealth;
 			guiTexture.pixelInset=inset;
 			if(!(animating))
 			{

@@ -64,10 +64,9 @@ public class Cannon2Update : MonoBehaviour
 			{
 				if(body.eulerAngles.y<90)
 				{
-					int eAngles1=0;
-					Vector3 angles1=body.eulerAngles;
-					angles1.y=eAngles1;
-					body.eulerAngles=angles1;
+					Vector3 angles=body.eulerAngles;
+					angles.y=0;
+					body.eulerAngles=angles;
 					StartCoroutine_Auto(shoot());
 					nextY=90;
 					return;
@@ -75,9 +74,8 @@ public class Cannon2Update : MonoBehaviour
 			}
 			if(body.eulerAngles.y>nextY)
 			{
-				int eAngles=nextY;
 				Vector3 angles=body.eulerAngles;
-				angles.y=eAngles;
+				angles.y=nextY;
 				body.eulerAngles=angles;
 				nextY+=90;
 				StartCoroutine_Auto(shoot());

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 using System;
 
 [Serializable]
@@ -109,7 +107,7 @@ public class CannonUpdate : MonoBehaviour
 		{
 			script.gravity=0;
 		}
-		Debug.Log(RuntimeServices.op_Addition("bullet move: ",move));
+		Debug.Log("bullet move: "+move);
 		script.currentSpeed.y=move.z*bulletSpeed;
 		script.currentSpeed.z=move.y*bulletSpeed;
 		if(bulletBounce>0)
