@@ -186,9 +186,8 @@ public class WeaponSwitcher : MonoBehaviour {
 		
 		energy2.current=current;
 		
-		float width=(maxEnergy2Width*energy2.current/energy.max);
 		Rect inset=energyTex.pixelInset;
-		inset.width=(width);
+		inset.width=maxEnergy2Width*energy2.current/energy.max;
 		energyTex.pixelInset=inset;
 		
 		switch(weaponIndex){

@@ -59,18 +59,16 @@ public class PlayerControl : MonoBehaviour {
 	}
 	
 	public virtual void SetRotation() {
-		if(Input.mousePosition.x >= (@Screen.width / 2)) {
-			int angle = 0;
+		if(Input.mousePosition.x >= (Screen.width / 2)) {
 			Vector3 newEulerAngles = transform.rotation.eulerAngles;
-			newEulerAngles.y = angle;
+			newEulerAngles.y = 0;
 			
 			Quaternion newQuaternion = transform.rotation;
 			newQuaternion.eulerAngles = newEulerAngles;
 			transform.rotation = newQuaternion;
 		}else{
-			int angle = 180;
 			Vector3 newEulerAngles = transform.rotation.eulerAngles;
-			newEulerAngles.y = angle;
+			newEulerAngles.y = 180;
 			
 			Quaternion newQuaternion = transform.rotation;
 			newQuaternion.eulerAngles = newEulerAngles;

@@ -62,18 +62,16 @@ public class PlayerShootControl : MonoBehaviour {
 		// point the body to the target
 		if(SHOOT_TARGET.z < transform.position.z) {
 			// turn back
-			int angle = 180;
 			Vector3 newEulerAngles = transform.rotation.eulerAngles;
-			newEulerAngles.y = angle;
+			newEulerAngles.y = 180;
 			
 			Quaternion newQuaternion = transform.rotation;
 			newQuaternion.eulerAngles = newEulerAngles;
 			transform.rotation = newQuaternion;
 		}else{
 			// turn close
-			int angle = 0;
 			Vector3 newEulerAngles = transform.rotation.eulerAngles;
-			newEulerAngles.y = angle;
+			newEulerAngles.y = 0;
 			
 			Quaternion newQuaternion = transform.rotation;
 			newQuaternion.eulerAngles = newEulerAngles;

@@ -51,9 +51,9 @@ public class TitleButtons : MonoBehaviour {
 	
 	public virtual void UpdateText () {
 		if(MainCameraScript.CONTROL == 1) {
-			((TextMesh)(object)GetComponent(typeof(TextMesh))).text = MyString.STRING70;
+			((TextMesh)GetComponent(typeof(TextMesh))).text = MyString.STRING70;
 		}else{
-			((TextMesh)(object)GetComponent(typeof(TextMesh))).text = MyString.STRING71;
+			((TextMesh)GetComponent(typeof(TextMesh))).text = MyString.STRING71;
 		}
 	}
 	public virtual void Main(){}

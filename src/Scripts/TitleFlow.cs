@@ -74,9 +74,9 @@ public class TitleFlow : MonoBehaviour {
 	
 	public virtual void UpdateText () {
 		if(MainCameraScript.CONTROL == 1) {
-			((TextMesh)(object)buttonControl.GetComponent(typeof(TextMesh))).text = "Control: Slide Pad";
+			((TextMesh)buttonControl.GetComponent(typeof(TextMesh))).text = "Control: Slide Pad";
 		}else{
-			((TextMesh)(object)buttonControl.GetComponent(typeof(TextMesh))).text = "Control: Buttons";
+			((TextMesh)buttonControl.GetComponent(typeof(TextMesh))).text = "Control: Buttons";
 		}
 	}
 	public virtual void Main(){}

@@ -70,10 +70,8 @@ public class TouchButtons : MonoBehaviour
 		inset = rightJump.pixelInset; inset.y = h * 0.8f; rightJump.pixelInset = inset;
 		inset = rightJump.pixelInset; inset.width = hj; rightJump.pixelInset = inset;
 		inset = rightJump.pixelInset; inset.height = r; rightJump.pixelInset = inset;
-		Joystick joyLeft;
-		Joystick joyRight;
-		joyLeft = (Joystick)leftPad.GetComponent("Joystick");
-		joyRight = (Joystick)rightPad.GetComponent("Joystick");
+		Joystick joyLeft = (Joystick)leftPad.GetComponent("Joystick");
+		Joystick joyRight = (Joystick)rightPad.GetComponent("Joystick");
 		joyLeft.Initialize();
 		joyRight.Initialize();
 	}
@@ -100,8 +98,7 @@ public class TouchButtons : MonoBehaviour
 		inset = eFrame.pixelInset; inset.width = w; eFrame.pixelInset = inset;
 		inset = eFrame.pixelInset; inset.height = h; eFrame.pixelInset = inset;
 		inset = eFrame.pixelInset; inset.y = 0 - (h + this.space); eFrame.pixelInset = inset;
-		EnergyBar energyBar;
-		energyBar = (EnergyBar)eBar.GetComponent("EnergyBar");
+		EnergyBar energyBar = (EnergyBar)eBar.GetComponent("EnergyBar");
 		energyBar.Init();
 		GameObject energy2Bar = GameObject.Find("Energy2 Bar");
 		GUITexture energy2Back = GameObject.Find("Energy2 Back").guiTexture;
@@ -112,8 +109,7 @@ public class TouchButtons : MonoBehaviour
 		inset = energy2Back.pixelInset; inset.width = energy2Bar.guiTexture.pixelInset.width; energy2Back.pixelInset = inset;
 		inset = energy2Back.pixelInset; inset.height = energy2Bar.guiTexture.pixelInset.height; energy2Back.pixelInset = inset;
 		inset = energy2Back.pixelInset; inset.y = energy2Bar.guiTexture.pixelInset.y; energy2Back.pixelInset = inset;
-		EnergyBar energyBar2;
-		energyBar2 = (EnergyBar)energy2Bar.GetComponent("EnergyBar");
+		EnergyBar energyBar2 = (EnergyBar)energy2Bar.GetComponent("EnergyBar");
 		energyBar2.Init();
 		GUITexture switchWeapon = GameObject.Find("Switch Weapon").guiTexture;
 		inset = switchWeapon.pixelInset; inset.height = h; switchWeapon.pixelInset = inset;

@@ -42,10 +42,8 @@ public class CenterPos
 	
 	public void UpdateTexture(int space, int divider)
 	{
-		var initX = 0;
-		
 		Vector3 pos = transform.position;
-		pos.x = initX;
+		pos.x = 0;
 		transform.position = pos;
 		
 		var pSize = spaceRatio * divider;
@@ -60,25 +58,19 @@ public class CenterPos
 		var yspace = numRow * spaceRatio + 1 + numRow;
 		var yDivider = (Screen.height - yOffset - 75) / yspace;
 		
-		var initY = 1;
-		
 		pos = transform.position;
-		pos.y = initY;
+		pos.y = 1;
 		transform.position = pos;
 		
 		var ypSize = spaceRatio * yDivider;
 		
-		var posX = (column-1)*spaceRatio*divider+column*divider+offset;
-
-		var posY = 0-(yOffset + ypSize*0.5f + (row-1)*spaceRatio*yDivider + row*yDivider
-					+ spaceRatio*divider*0.5f - offset);
-					
 		Rect inset = texture.pixelInset;
-		inset.x = posX;
+		inset.x = (column-1)*spaceRatio*divider+column*divider+offset;
 		texture.pixelInset = inset;
 		
 		inset = texture.pixelInset;
-		inset.y = posY;
+		inset.y = 0-(yOffset + ypSize*0.5f + (row-1)*spaceRatio*yDivider + row*yDivider
+					+ spaceRatio*divider*0.5f - offset);
 		texture.pixelInset = inset;
 		
 		inset = texture.pixelInset;
@@ -92,29 +84,23 @@ public class CenterPos
 	
 	public void UpdateText(int space, int divider)
 	{
-		var initX = 0;
-		
 		Vector3 pos = transform.position;
-		pos.x = initX;
+		pos.x = 0;
 		transform.position = pos;
 		
-		var posX = (column-1)*spaceRatio*divider+column*divider+spaceRatio*divider*0.5f;
 		Vector2 offset = guiText.pixelOffset;
-		offset.x = posX;
+		offset.x = (column-1)*spaceRatio*divider+column*divider+spaceRatio*divider*0.5f;
 		guiText.pixelOffset = offset;
 		
 		var yspace = numRow * spaceRatio + 1 + numRow;
 		var yDivider = (Screen.height - yOffset - 75) / yspace;
 		
-		var initY = 1;
-		
 		pos = transform.position;
-		pos.y = initY;
+		pos.y = 1;
 		transform.position = pos;
 		
-		var posY = 0-(yOffset + (row-1)*spaceRatio*yDivider + row*yDivider + spaceRatio*yDivider*0.5f);
 		offset = guiText.pixelOffset;
-		offset.y = posY;
+		offset.y = 0-(yOffset + (row-1)*spaceRatio*yDivider + row*yDivider + spaceRatio*yDivider*0.5f);
 		guiText.pixelOffset = offset;
 		
 		var lastLevel = PlayerPrefs.GetInt(pref, 0);

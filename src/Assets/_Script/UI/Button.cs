@@ -42,29 +42,24 @@ public class Button
 		{
 			Rect textRect = text.GetScreenRect(Camera.main);
 			
-			float h = textRect.height * 3;
 			Rect inset = guiTexture.pixelInset;
-			inset.height = h;
+			inset.height = textRect.height * 3;
 			guiTexture.pixelInset = inset;
 			
-			float w = textRect.width * 1.5f;
 			inset = guiTexture.pixelInset;
-			inset.width = w;
+			inset.width = textRect.width * 1.5f;
 			guiTexture.pixelInset = inset;
 			
-			float y = -5 - guiTexture.pixelInset.height;
 			inset = guiTexture.pixelInset;
-			inset.y = y;
+			inset.y = -5 - guiTexture.pixelInset.height;
 			guiTexture.pixelInset = inset;
 			
-			float textX = guiTexture.pixelInset.x + guiTexture.pixelInset.width / 2;
 			Vector2 offset = text.pixelOffset;
-			offset.x = textX;
+			offset.x = guiTexture.pixelInset.x + guiTexture.pixelInset.width / 2;
 			text.pixelOffset = offset;
 			
-			float textY = guiTexture.pixelInset.y + guiTexture.pixelInset.height / 2;
 			offset = text.pixelOffset;
-			offset.y = textY;
+			offset.y = guiTexture.pixelInset.y + guiTexture.pixelInset.height / 2;
 			text.pixelOffset = offset;
 		}
 	}

@@ -21,10 +21,8 @@ public class CenterPosTexture
 		var fdiv = numColumn * spaceRatio + 1 + numColumn;
 		var divider = Screen.width / fdiv;
 		
-		var initX = 0;
-		
 		Vector3 pos = transform.position;
-		pos.x = initX;
+		pos.x = 0;
 		transform.position = pos;
 		
 		var pSize = spaceRatio * divider;
@@ -39,23 +37,19 @@ public class CenterPosTexture
 		var yspace = numRow * spaceRatio + 1 + numRow;
 		var yDivider = (Screen.height - yOffset) / yspace;
 		
-		var initY = 1;
-		
 		pos = transform.position;
-		pos.y = initY;
+		pos.y = 1;
 		transform.position = pos;
 		
 		var ypSize = spaceRatio * yDivider;
 		
-		var posX = (column-1)*spaceRatio*divider+column*divider+offset;
 		Rect inset = guiTexture.pixelInset;
-		inset.x = posX;
+		inset.x = (column-1)*spaceRatio*divider+column*divider+offset;
 		guiTexture.pixelInset = inset;
 		
-		var posY = 0-(yOffset + ypSize*0.5f + (row-1)*spaceRatio*yDivider + row*yDivider
-					+ spaceRatio*divider*0.5f - offset);
 		inset = guiTexture.pixelInset;
-		inset.y = posY;
+		inset.y = 0-(yOffset + ypSize*0.5f + (row-1)*spaceRatio*yDivider + row*yDivider
+					+ spaceRatio*divider*0.5f - offset);
 		guiTexture.pixelInset = inset;
 		
 		inset = guiTexture.pixelInset;
