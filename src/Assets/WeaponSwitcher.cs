@@ -52,12 +52,12 @@ public class WeaponSwitcher : MonoBehaviour {
 		int w1=PlayerPrefs.GetInt("weapon1",1);
 		int w2=PlayerPrefs.GetInt("weapon2",0);
 		int charger=PlayerPrefs.GetInt("charger",0);
-		Debug.Log(("Charger: "+charger));
+		Debug.Log("Charger: "+charger);
 		if (charger>0){
 			energy2Charger=0.25f+(charger-1)*0.05f;
 		}
 		//Load weapon level.
-		int weaponLevel=PlayerPrefs.GetInt(("weapon_level_"+w1.ToString()),2);
+		int weaponLevel=PlayerPrefs.GetInt("weapon_level_"+w1.ToString(),2);
 		weapon1=GetWeaponProperties(w1, weaponLevel);
 		
 		maxEnergy2Width=(int)energyTex.pixelInset.width;
@@ -65,7 +65,7 @@ public class WeaponSwitcher : MonoBehaviour {
 			guiTexture.enabled=true;
 			energyTex.enabled=true;
 
-			weaponLevel=PlayerPrefs.GetInt(("weapon_level_"+w2.ToString()),2);
+			weaponLevel=PlayerPrefs.GetInt("weapon_level_"+w2.ToString(),2);
 			weapon2=GetWeaponProperties(w2, weaponLevel);
 		}
 	}
@@ -230,7 +230,7 @@ public class WeaponSwitcher : MonoBehaviour {
 	///</summary>
 	public virtual WeaponProperties GetFlameProperties (int weaponLevel){
 		WeaponProperties flameProps= new WeaponProperties(3, flame, 2, 20);
-		Debug.Log(("weapon level: "+weaponLevel));
+		Debug.Log("weapon level: "+weaponLevel);
 		flameProps.energyRequired-= (2.5f*weaponLevel);
 		return flameProps;
 	}

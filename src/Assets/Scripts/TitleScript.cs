@@ -45,7 +45,7 @@ public class TitleScript : MonoBehaviour
 	public virtual void Start()
 	{
 		resize = true;
-		int fSize = ((int)(Screen.height * 0.06f));
+		int fSize = (int)(Screen.height * 0.06f);
 		text1.fontSize = fSize;
 		text2.fontSize = fSize;
 		text3.fontSize = fSize;
@@ -73,7 +73,7 @@ public class TitleScript : MonoBehaviour
 			Rect inset;
 			Vector2 offset;
 			Rect rect1 = text2.GetScreenRect(Camera.main);
-			int w = ((int)(rect1.width * 1.4f));
+			int w = (int)(rect1.width * 1.4f);
 			inset = item1.pixelInset; inset.width = w; item1.pixelInset = inset;
 			inset = item2.pixelInset; inset.width = w; item2.pixelInset = inset;
 			inset = item3.pixelInset; inset.width = w; item3.pixelInset = inset;

@@ -10,7 +10,7 @@ public class TotalScore : MonoBehaviour
 {
 	public virtual void Start()
 	{
-		guiText.text = (MyString.STRING87 + PlayerPrefs.GetInt("score", 0).ToString());
+		guiText.text = MyString.STRING87 + PlayerPrefs.GetInt("score", 0).ToString();
 	}
 
 	public virtual void Update()
