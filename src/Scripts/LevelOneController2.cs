@@ -76,36 +76,35 @@ public class LevelOneController2 : MonoBehaviour
         land2InitPos = land2.position;
         land3InitPos = land3.position;
         wall1InitPos = wall1.position;
-        int num = (int)((float)Screen.height * 0.04f);
-        skin.button.fontSize = num;
-        skin.label.fontSize = num;
-        skin.box.fontSize = num;
+        int fontSize = (int)(Screen.height * 0.04f);
+        skin.button.fontSize = fontSize;
+        skin.label.fontSize = fontSize;
+        skin.box.fontSize = fontSize;
     }
 
     public virtual void Update()
     {
-        int num = step;
-        if (num == 1)
+        if (step == 1)
         {
             Step1();
         }
-        else if (num == 2)
+        else if (step == 2)
         {
             Step2();
         }
-        else if (num == 3)
+        else if (step == 3)
         {
             Step3();
         }
-        else if (num == 4)
+        else if (step == 4)
         {
             Step4();
         }
-        else if (num == 5)
+        else if (step == 5)
         {
             Step5();
         }
-        else if (num == 6)
+        else if (step == 6)
         {
             Step6();
         }
@@ -113,47 +112,44 @@ public class LevelOneController2 : MonoBehaviour
 
     public virtual void Step6()
     {
-        Vector3 vector = land4.position;
+        Vector3 land4Previous = land4.position;
         land4.position = Vector3.Lerp(land4.position, land4Pos, 2 * Time.deltaTime);
-        Transform obj = portal;
-        obj.position = obj.position + (land4.position - vector);
+        portal.position += land4.position - land4Previous;
         moveLands();
     }
 
     public virtual void moveLands()
     {
-        Vector3 vector = land2Pos;
+        Vector3 land2Target = land2Pos;
         if (!land2ToPos)
         {
-            vector = land2InitPos;
+            land2Target = land2InitPos;
         }
-        Vector3 vector2 = land3Pos;
+        Vector3 land3Target = land3Pos;
         if (!land3ToPos)
         {
-            vector2 = land3InitPos;
+            land3Target = land3InitPos;
         }
-        Vector3 position = land2.position;
-        Vector3 position2 = land3.position;
-        land2.position = Vector3.Lerp(land2.position, vector, 1 * Time.deltaTime);
-        land3.position = Vector3.Lerp(land3.position, vector2, 1 * Time.deltaTime);
+        Vector3 land2Previous = land2.position;
+        Vector3 land3Previous = land3.position;
+        land2.position = Vector3.Lerp(land2.position, land2Target, 1 * Time.deltaTime);
+        land3.position = Vector3.Lerp(land3.position, land3Target, 1 * Time.deltaTime);
         if (player.position.z > 15.30318f && player.position.z < 18.73744f)
         {
             if (playerScript.isGrounded)
             {
-                Transform obj = player;
-                obj.position = obj.position + (land2.position - position);
+                player.position += land2.position - land2Previous;
             }
         }
         else if (player.position.z > 19.22559f && player.position.z < 22.76489f && playerScript.isGrounded)
         {
-            Transform obj2 = player;
-            obj2.position = obj2.position + (land3.position - position2);
+            player.position += land3.position - land3Previous;
         }
-        if (Vector3.Distance(land2.position, vector) < 0.01f)
+        if (Vector3.Distance(land2.position, land2Target) < 0.01f)
         {
             land2ToPos = !land2ToPos;
         }
-        if (Vector3.Distance(land3.position, vector2) < 0.01f)
+        if (Vector3.Distance(land3.position, land3Target) < 0.01f)
         {
             land3ToPos = !land3ToPos;
         }
@@ -190,7 +186,7 @@ public class LevelOneController2 : MonoBehaviour
 
     public virtual void Step2()
     {
-        Vector3 vector = land1.position;
+        Vector3 land1Previous = land1.position;
         land1.position = Vector3.Lerp(land1.position, land1InitPos, 2 * Time.deltaTime);
         if (!playerScript.isGrounded)
         {
@@ -203,8 +199,7 @@ public class LevelOneController2 : MonoBehaviour
         }
         if (player.position.z > -1.352691f && player.position.z < 6.52f)
         {
-            Transform obj = player;
-            obj.position = obj.position + (land1.position - vector);
+            player.position += land1.position - land1Previous;
         }
     }
 
@@ -234,18 +229,18 @@ public class LevelOneController2 : MonoBehaviour
     public virtual void BuildInfo()
     {
         GUI.skin = skin;
-        int num = Screen.width - 10;
-        int num2 = Screen.height - 10;
-        float num3 = Screen.width / 2;
-        float num4 = Screen.height / 2;
-        int num5 = num / 2;
-        int num6 = num2 / 2;
-        GUI.BeginGroup(new Rect(num3 - (float)num5, num4 - (float)num6, num, num2));
-        GUI.Box(new Rect(0f, 30f, num, num2), MyString.STRING28);
-        Vector2 vector = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
-        float num7 = vector.x * 1.5f;
-        float num8 = vector.y * 2;
-        if (GUI.Button(new Rect((float)num5 - num7 / 2, num2 - num8 - 20, num7, num8), MyString.STRING14))
+        int width = Screen.width - 10;
+        int height = Screen.height - 10;
+        float centerX = Screen.width / 2;
+        float centerY = Screen.height / 2;
+        int halfWidth = width / 2;
+        int halfHeight = height / 2;
+        GUI.BeginGroup(new Rect(centerX - halfWidth, centerY - halfHeight, width, height));
+        GUI.Box(new Rect(0f, 30f, width, height), MyString.STRING28);
+        Vector2 buttonSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
+        float buttonWidth = buttonSize.x * 1.5f;
+        float buttonHeight = buttonSize.y * 2;
+        if (GUI.Button(new Rect(halfWidth - buttonWidth / 2, height - buttonHeight - 20, buttonWidth, buttonHeight), MyString.STRING14))
         {
             mainCamera.start = true;
             step = 1;

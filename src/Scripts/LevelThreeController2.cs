@@ -105,32 +105,31 @@ public class LevelThreeController2 : MonoBehaviour
         land9Pos = land9.position;
         land10Pos = land10.position;
         land11Pos = land11.position;
-        Vector3 position = land5.position;
-        position.z = 45f;
-        land5.position = position;
-        Vector3 position2 = land6.position;
-        position2.z = 45f;
-        land6.position = position2;
-        Vector3 position3 = land7.position;
-        position3.z = 45f;
-        land7.position = position3;
-        Vector3 position4 = land8.position;
-        position4.z = 45f;
-        land8.position = position4;
-        Vector3 position5 = land9.position;
-        position5.z = 45f;
-        land9.position = position5;
-        Vector3 position6 = land10.position;
-        position6.z = 45f;
-        land10.position = position6;
-        Vector3 position7 = land11.position;
-        position7.z = 45f;
-        land11.position = position7;
+        Vector3 land5Position = land5.position;
+        land5Position.z = 45f;
+        land5.position = land5Position;
+        Vector3 land6Position = land6.position;
+        land6Position.z = 45f;
+        land6.position = land6Position;
+        Vector3 land7Position = land7.position;
+        land7Position.z = 45f;
+        land7.position = land7Position;
+        Vector3 land8Position = land8.position;
+        land8Position.z = 45f;
+        land8.position = land8Position;
+        Vector3 land9Position = land9.position;
+        land9Position.z = 45f;
+        land9.position = land9Position;
+        Vector3 land10Position = land10.position;
+        land10Position.z = 45f;
+        land10.position = land10Position;
+        Vector3 land11Position = land11.position;
+        land11Position.z = 45f;
+        land11.position = land11Position;
         wall2Pos = wall2.position;
-        float num8 = wall2.position.y + 2f;
-        Vector3 position8 = wall2.position;
-        position8.y = num8;
-        wall2.position = position8;
+        Vector3 wall2Position = wall2.position;
+        wall2Position.y += 2f;
+        wall2.position = wall2Position;
     }
 
     public virtual void Start()
@@ -139,52 +138,51 @@ public class LevelThreeController2 : MonoBehaviour
         land3Pos2 = land3.position - new Vector3(0f, 0f, 3f);
         land4Pos1 = land4.position;
         land4Pos2 = land4.position + new Vector3(0f, 0f, 3f);
-        int num = (int)((float)Screen.height * 0.04f);
-        skin.button.fontSize = num;
-        skin.label.fontSize = num;
-        skin.box.fontSize = num;
+        int fontSize = (int)(Screen.height * 0.04f);
+        skin.button.fontSize = fontSize;
+        skin.label.fontSize = fontSize;
+        skin.box.fontSize = fontSize;
     }
 
     public virtual void Update()
     {
-        int num = step;
-        if (num == 1)
+        if (step == 1)
         {
             Step1();
         }
-        else if (num == 2)
+        else if (step == 2)
         {
             Step2();
         }
-        else if (num == 3)
+        else if (step == 3)
         {
             Step3();
         }
-        else if (num == 4)
+        else if (step == 4)
         {
             Step4();
         }
-        else if (num == 5)
+        else if (step == 5)
         {
             Step5();
         }
-        else if (num == 6)
+        else if (step == 6)
         {
             Step6();
         }
-        else if (num == 7)
+        else if (step == 7)
         {
             Step7();
         }
-        else if (num == 8)
+        else if (step == 8)
         {
             Step8();
         }
-        else if (num == 9)
+        else if (step == 9)
         {
             Step9();
         }
-        else if (num == 10)
+        else if (step == 10)
         {
             Step10();
         }
@@ -192,31 +190,29 @@ public class LevelThreeController2 : MonoBehaviour
         {
             CheckPlayer();
         }
-        Vector3 vector = land3Pos1;
-        Vector3 vector2 = land4Pos1;
+        Vector3 land3Target = land3Pos1;
+        Vector3 land4Target = land4Pos1;
         if (toPos2)
         {
-            vector = land3Pos2;
-            vector2 = land4Pos2;
+            land3Target = land3Pos2;
+            land4Target = land4Pos2;
         }
-        Vector3 position = land3.position;
-        Vector3 vector3 = land4.position;
-        land3.position = Vector3.Slerp(land3.position, vector, 1 * Time.deltaTime);
-        land4.position = Vector3.Slerp(land4.position, vector2, 1 * Time.deltaTime);
+        Vector3 land3Previous = land3.position;
+        Vector3 land4Previous = land4.position;
+        land3.position = Vector3.Slerp(land3.position, land3Target, 1 * Time.deltaTime);
+        land4.position = Vector3.Slerp(land4.position, land4Target, 1 * Time.deltaTime);
         if (playerScript.isGrounded)
         {
             if (player.position.z > 18.23797f && player.position.z < 24.75002f)
             {
-                Transform obj = player;
-                obj.position = obj.position + (land3.position - position);
+                player.position += land3.position - land3Previous;
             }
             else if (player.position.z > 25.35379f && player.position.z < 31.9521f)
             {
-                Transform obj2 = player;
-                obj2.position = obj2.position + (land4.position - vector3);
+                player.position += land4.position - land4Previous;
             }
         }
-        if (Vector3.Distance(land3.position, vector) < 0.01f)
+        if (Vector3.Distance(land3.position, land3Target) < 0.01f)
         {
             toPos2 = !toPos2;
         }
@@ -230,8 +226,8 @@ public class LevelThreeController2 : MonoBehaviour
             if (nextYellow != null)
             {
                 nextYellow.IsHit(nextYellow.health);
-                Transform transform = (Transform)UnityEngine.Object.Instantiate(yellowPrefab, yellow10Pos, Quaternion.identity);
-                yellow10 = (BallUpdate)transform.GetComponent("BallUpdate");
+                Transform newYellow = (Transform)UnityEngine.Object.Instantiate(yellowPrefab, yellow10Pos, Quaternion.identity);
+                yellow10 = (BallUpdate)newYellow.GetComponent("BallUpdate");
                 yellow10.applyGravity = false;
             }
         }
@@ -241,8 +237,8 @@ public class LevelThreeController2 : MonoBehaviour
     {
         if (!(nextYellow != null))
         {
-            Transform transform = (Transform)UnityEngine.Object.Instantiate(yellowPrefab, landPos + new Vector3(0f, 2f, 0f), Quaternion.identity);
-            nextYellow = (BallUpdate)transform.GetComponent("BallUpdate");
+            Transform newYellow = (Transform)UnityEngine.Object.Instantiate(yellowPrefab, landPos + new Vector3(0f, 2f, 0f), Quaternion.identity);
+            nextYellow = (BallUpdate)newYellow.GetComponent("BallUpdate");
             step = _step;
         }
     }
@@ -388,18 +384,18 @@ public class LevelThreeController2 : MonoBehaviour
     public virtual void BuildInfo()
     {
         GUI.skin = skin;
-        int num = Screen.width - 10;
-        int num2 = Screen.height - 10;
-        float num3 = Screen.width / 2;
-        float num4 = Screen.height / 2;
-        int num5 = num / 2;
-        int num6 = num2 / 2;
-        GUI.BeginGroup(new Rect(num3 - (float)num5, num4 - (float)num6, num, num2));
-        GUI.Box(new Rect(0f, 30f, num, num2), MyString.STRING23);
-        Vector2 vector = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
-        float num7 = vector.x * 1.5f;
-        float num8 = vector.y * 2;
-        if (GUI.Button(new Rect((float)num5 - num7 / 2, num2 - num8 - 20, num7, num8), MyString.STRING14))
+        int width = Screen.width - 10;
+        int height = Screen.height - 10;
+        float centerX = Screen.width / 2;
+        float centerY = Screen.height / 2;
+        int halfWidth = width / 2;
+        int halfHeight = height / 2;
+        GUI.BeginGroup(new Rect(centerX - halfWidth, centerY - halfHeight, width, height));
+        GUI.Box(new Rect(0f, 30f, width, height), MyString.STRING23);
+        Vector2 buttonSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
+        float buttonWidth = buttonSize.x * 1.5f;
+        float buttonHeight = buttonSize.y * 2;
+        if (GUI.Button(new Rect(halfWidth - buttonWidth / 2, height - buttonHeight - 20, buttonWidth, buttonHeight), MyString.STRING14))
         {
             step = 1;
             mainCamera.start = true;

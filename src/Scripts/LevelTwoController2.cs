@@ -45,32 +45,31 @@ public class LevelTwoController2 : MonoBehaviour
     public virtual void Awake()
     {
         wall1InitPos = wall1.position;
-        int num = (int)((float)Screen.height * 0.04f);
-        skin.button.fontSize = num;
-        skin.label.fontSize = num;
-        skin.box.fontSize = num;
+        int fontSize = (int)(Screen.height * 0.04f);
+        skin.button.fontSize = fontSize;
+        skin.label.fontSize = fontSize;
+        skin.box.fontSize = fontSize;
     }
 
     public virtual void Update()
     {
-        int num = step;
-        if (num == 1)
+        if (step == 1)
         {
             Step1();
         }
-        else if (num == 2)
+        else if (step == 2)
         {
             Step2();
         }
-        else if (num == 3)
+        else if (step == 3)
         {
             Step3();
         }
-        else if (num == 4)
+        else if (step == 4)
         {
             Step4();
         }
-        else if (num == 5)
+        else if (step == 5)
         {
             Step5();
         }
@@ -130,18 +129,18 @@ public class LevelTwoController2 : MonoBehaviour
     public virtual void BuildInfo()
     {
         GUI.skin = skin;
-        int num = Screen.width - 10;
-        int num2 = Screen.height - 10;
-        float num3 = Screen.width / 2;
-        float num4 = Screen.height / 2;
-        int num5 = num / 2;
-        int num6 = num2 / 2;
-        GUI.BeginGroup(new Rect(num3 - (float)num5, num4 - (float)num6, num, num2));
-        GUI.Box(new Rect(0f, 30f, num, num2), MyString.STRING29);
-        Vector2 vector = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
-        float num7 = vector.x * 1.5f;
-        float num8 = vector.y * 2;
-        if (GUI.Button(new Rect((float)num5 - num7 / 2, num2 - num8 - 20, num7, num8), MyString.STRING14))
+        int width = Screen.width - 10;
+        int height = Screen.height - 10;
+        float centerX = Screen.width / 2;
+        float centerY = Screen.height / 2;
+        int halfWidth = width / 2;
+        int halfHeight = height / 2;
+        GUI.BeginGroup(new Rect(centerX - halfWidth, centerY - halfHeight, width, height));
+        GUI.Box(new Rect(0f, 30f, width, height), MyString.STRING29);
+        Vector2 buttonSize = GUI.skin.button.CalcSize(new GUIContent(MyString.STRING14));
+        float buttonWidth = buttonSize.x * 1.5f;
+        float buttonHeight = buttonSize.y * 2;
+        if (GUI.Button(new Rect(halfWidth - buttonWidth / 2, height - buttonHeight - 20, buttonWidth, buttonHeight), MyString.STRING14))
         {
             mainCamera.start = true;
             step = 1;
