@@ -112,18 +112,16 @@ public class LevelFourController : UnityEngine.MonoBehaviour {
             angles.z = 180;
             this.cannon2Body.localEulerAngles = angles;
             if (this.cannon2IncAngle) {
-                float newX = this.cannon2Body.localEulerAngles.x + this.cannon2RotSpeed * Time.deltaTime;
                 angles = this.cannon2Body.localEulerAngles;
-                angles.x = newX;
+                angles.x += this.cannon2RotSpeed * Time.deltaTime;
                 this.cannon2Body.localEulerAngles = angles;
                 Debug.Log((("max: " + this.cannon2AngleMax) + ", cur: ") + this.cannon2Body.localEulerAngles.x);
                 if (!(this.cannon2Body.localEulerAngles.x <= this.cannon2AngleMax)) {
                     this.cannon2IncAngle = false;
                 }
             } else {
-                float newX = this.cannon2Body.localEulerAngles.x - this.cannon2RotSpeed * Time.deltaTime;
                 angles = this.cannon2Body.localEulerAngles;
-                angles.x = newX;
+                angles.x -= this.cannon2RotSpeed * Time.deltaTime;
                 this.cannon2Body.localEulerAngles = angles;
                 Debug.Log((("min: " + this.cannon2AngleMin) + ", cur: ") + this.cannon2Body.localEulerAngles.x);
                 if (!(this.cannon2Body.localEulerAngles.x >= this.cannon2AngleMin)) {
@@ -188,12 +186,10 @@ public class LevelFourController : UnityEngine.MonoBehaviour {
         }
     }
     public void Update() {
-        int currentStep = this.step;
-        if (currentStep == 1) this.UpdateStep1(); else if (currentStep == 2) this.UpdateStep2(); else if (currentStep == 3) this.UpdateStep3(); else if (currentStep == 5) this.UpdateStep5();
+        if (this.step == 1) this.UpdateStep1(); else if (this.step == 2) this.UpdateStep2(); else if (this.step == 3) this.UpdateStep3(); else if (this.step == 5) this.UpdateStep5();
         if (this.closeDoor) {
             this.wall1.position = Vector3.Lerp(this.wall1.position, this.wall1Pos1, 3 * Time.deltaTime);
-            int doorStep = this.step;
-            if (doorStep == 2) this.CloseDoor2(); else if (doorStep == 4) this.CloseDoor4();
+            if (this.step == 2) this.CloseDoor2(); else if (this.step == 4) this.CloseDoor4();
         } else {
             this.wall1.position = Vector3.Lerp(this.wall1.position, this.wall1Pos2, 3 * Time.deltaTime);
         }

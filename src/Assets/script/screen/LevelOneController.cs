@@ -35,8 +35,7 @@ public class LevelOneController : UnityEngine.MonoBehaviour {
         skin.box.fontSize = fontSize;
     }
     public void Update() {
-        int currentStep = this.step;
-        if (currentStep == 1) this.UpdateStep1(); else if (currentStep == 2) this.UpdateStep2(); else if (currentStep == 3) this.UpdateStep3(); else if (currentStep == 4) this.UpdateStep4(); else if (currentStep == 5) this.UpdateStep5(); else if (currentStep == 6) this.UpdateStep6(); else if (currentStep == 8) this.UpdateStep8();
+        if (this.step == 1) this.UpdateStep1(); else if (this.step == 2) this.UpdateStep2(); else if (this.step == 3) this.UpdateStep3(); else if (this.step == 4) this.UpdateStep4(); else if (this.step == 5) this.UpdateStep5(); else if (this.step == 6) this.UpdateStep6(); else if (this.step == 8) this.UpdateStep8();
     }
     public void UpdateStep8() {
         Vector3 previousPosition = this.land3.position;

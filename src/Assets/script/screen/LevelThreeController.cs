@@ -48,20 +48,19 @@ public class LevelThreeController : UnityEngine.MonoBehaviour {
         this.skin.box.fontSize = fontSize;
     }
     public void Update() {
-        int currentStep = this.step;
-        if (currentStep == 0) this.RotateCannon1(); else if (currentStep == 1) {
+        if (this.step == 0) this.RotateCannon1(); else if (this.step == 1) {
             this.RotateCannon1();
             this.UpdateStep1();
-        } else if (currentStep == 2) {
+        } else if (this.step == 2) {
             this.UpdateStep2();
             this.RotateCannon1();
-        } else if (currentStep == 3) {
+        } else if (this.step == 3) {
             this.RotateCannon1();
             this.UpdateStep3();
-        } else if (currentStep == 4) {
+        } else if (this.step == 4) {
             this.RotateCannon1();
             this.UpdateStep4();
-        } else if (currentStep == 5) this.UpdateStep5();
+        } else if (this.step == 5) this.UpdateStep5();
     }
     public void UpdateStep5() {
         this.wall3.position = Vector3.Lerp(this.wall3.position, this.wall3InitPos, 3 * Time.deltaTime);
@@ -116,9 +115,8 @@ public class LevelThreeController : UnityEngine.MonoBehaviour {
             angles.z = 180;
             this.cannon1Body.localEulerAngles = angles;
             if (this.cannon1IncAngle) {
-                float newX = this.cannon1Body.localEulerAngles.x + this.cannon1RotSpeed * Time.deltaTime;
                 angles = this.cannon1Body.localEulerAngles;
-                angles.x = newX;
+                angles.x += this.cannon1RotSpeed * Time.deltaTime;
                 this.cannon1Body.localEulerAngles = angles;
                 angle = this.cannon1Body.localEulerAngles.x;
                 if (!(angle <= 270)) {
@@ -128,9 +126,8 @@ public class LevelThreeController : UnityEngine.MonoBehaviour {
                     this.cannon1IncAngle = false;
                 }
             } else {
-                float newX = this.cannon1Body.localEulerAngles.x - this.cannon1RotSpeed * Time.deltaTime;
                 angles = this.cannon1Body.localEulerAngles;
-                angles.x = newX;
+                angles.x -= this.cannon1RotSpeed * Time.deltaTime;
                 this.cannon1Body.localEulerAngles = angles;
                 angle = this.cannon1Body.localEulerAngles.x;
                 if (!(angle <= 270)) {

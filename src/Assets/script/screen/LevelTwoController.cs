@@ -36,21 +36,18 @@ public class LevelTwoController : UnityEngine.MonoBehaviour {
         this.skin.box.fontSize = fontSize;
     }
     public void Update() {
-        int currentStep = this.step;
-        if (currentStep == 0) this.MoveLand1(); else if (currentStep == 1) {
+        if (this.step == 0) this.MoveLand1(); else if (this.step == 1) {
             this.MoveLand1();
             if (this.player != null) this.UpdateStep1();
         }
         if (this.land2Fall) {
-            float newY = this.land2.position.y - 5 * Time.deltaTime;
             Vector3 position = this.land2.position;
-            position.y = newY;
+            position.y -= 5 * Time.deltaTime;
             this.land2.position = position;
         }
         if (this.land3Fall) {
-            float newY = this.land3.position.y - 5 * Time.deltaTime;
             Vector3 position = this.land3.position;
-            position.y = newY;
+            position.y -= 5 * Time.deltaTime;
             this.land3.position = position;
         }
     }
@@ -78,9 +75,8 @@ public class LevelTwoController : UnityEngine.MonoBehaviour {
             if (!(this.player.position.z <= 3.207686f)) {
                 if (!(this.player.position.z >= 5.971784f)) {
                     if (this.playerScript.isGrounded) {
-                        float newY = this.land2.position.y - this.landDrop * Time.deltaTime;
                         Vector3 position = this.land2.position;
-                        position.y = newY;
+                        position.y -= this.landDrop * Time.deltaTime;
                         this.land2.position = position;
                         if (!(this.land2.position.y >= this.yLimit)) {
                             this.land2Fall = true;
@@ -94,9 +90,8 @@ public class LevelTwoController : UnityEngine.MonoBehaviour {
             if (!(this.player.position.z <= 7.064567f)) {
                 if (!(this.player.position.z >= 9.88009f)) {
                     if (this.playerScript.isGrounded) {
-                        float newY = this.land3.position.y - this.landDrop * Time.deltaTime;
                         Vector3 position = this.land3.position;
-                        position.y = newY;
+                        position.y -= this.landDrop * Time.deltaTime;
                         this.land3.position = position;
                         if (!(this.land3.position.y >= this.yLimit)) {
                             this.land3Fall = true;
