@@ -19,8 +19,8 @@ public class PortalLevel : MonoBehaviour {
 	public virtual IEnumerator DismissPortal () {
 		gone = true;
 		GameObject.Instantiate(portalExplode, transform.position, transform.rotation);
-		int temp = PlayerPrefs.GetInt("planet2_level", 0);
-		if(temp < level) {
+		int savedLevel = PlayerPrefs.GetInt("planet2_level", 0);
+		if(savedLevel < level) {
 			PlayerPrefs.SetInt("planet2_level", level);
 		}
 		yield return new WaitForSeconds(1);

@@ -4,7 +4,7 @@ using System.Collections;
 [System.Serializable]
 public class PortalTutorial1 : MonoBehaviour {
 	public Tutorial1 tutorial;
-	private ParticleSpiralEffect script;
+	private ParticleSpiralEffect spiralEffect;
 	private bool gone;
 	public int step;
 	public bool lastPortal;
@@ -17,7 +17,7 @@ public class PortalTutorial1 : MonoBehaviour {
 	}
 	
 	public virtual void Awake () {
-		script = (ParticleSpiralEffect)gameObject.GetComponent("ParticleSpiralEffect");
+		spiralEffect = (ParticleSpiralEffect)gameObject.GetComponent("ParticleSpiralEffect");
 	}
 	
 	
@@ -36,15 +36,15 @@ public class PortalTutorial1 : MonoBehaviour {
 				endScript.level = 0;
 				GameObject.Instantiate(endPage, new Vector3(0, 0, 0), Quaternion.identity);
 				
-				int temp = PlayerPrefs.GetInt("planet1_level", 0);
-				if(temp < 1) {
+				int savedLevel = PlayerPrefs.GetInt("planet1_level", 0);
+				if(savedLevel < 1) {
 					PlayerPrefs.SetInt("planet1_level", 1);
 				}
 				GameObject.Destroy(this.gameObject);
 				GameObject.Destroy(otherObject.gameObject);
 			}else{
 				tutorial.step = step;
-				script.spawnRate = 100;
+				spiralEffect.spawnRate = 100;
 				yield return new WaitForSeconds(2);
 				GameObject.Destroy(this.gameObject);
 			}

@@ -3,7 +3,7 @@ using System.Collections;
 
 [System.Serializable]
 public class PortalTutorial2 : MonoBehaviour {
-	private ParticleSpiralEffect script;
+	private ParticleSpiralEffect spiralEffect;
 	private bool gone;
 	public Transform portalExplode;
 	public Tutorial2 tutorial;
@@ -15,7 +15,7 @@ public class PortalTutorial2 : MonoBehaviour {
 	}
 	
 	public virtual void Awake () {
-		script = (ParticleSpiralEffect)gameObject.GetComponent("ParticleSpiralEffect");
+		spiralEffect = (ParticleSpiralEffect)gameObject.GetComponent("ParticleSpiralEffect");
 		info.fontSize = (int)(Screen.height * 0.04f);
 		info.text = MyString.STRING106;
 	}
@@ -40,8 +40,8 @@ public class PortalTutorial2 : MonoBehaviour {
 	public virtual IEnumerator DismissPortal () {
 		gone = true;
 		GameObject.Instantiate(portalExplode, transform.position, transform.rotation);
-		int temp = PlayerPrefs.GetInt("planet1_level", 0);
-		if(temp < 2) {
+		int savedLevel = PlayerPrefs.GetInt("planet1_level", 0);
+		if(savedLevel < 2) {
 			PlayerPrefs.SetInt("planet1_level", 2);
 		}
 		yield return new WaitForSeconds(1);

@@ -26,8 +26,8 @@ public class PortalTutorial3 : MonoBehaviour {
 	public virtual IEnumerator DismissPortal () {
 		gone = true;
 		GameObject.Instantiate(portalExplode, transform.position, transform.rotation);
-		int temp = PlayerPrefs.GetInt("planet1_level", 0);
-		if(temp < level) {
+		int savedLevel = PlayerPrefs.GetInt("planet1_level", 0);
+		if(savedLevel < level) {
 			PlayerPrefs.SetInt("planet1_level", level);
 		}
 		yield return new WaitForSeconds(1);

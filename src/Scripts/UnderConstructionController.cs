@@ -10,8 +10,7 @@ public class UnderConstructionController : MonoBehaviour
 	public Font bigFont;
 	void Start ()
 	{
-		int isHighDpi = Screen.dpi > 300 ? 1 : 0;
-		if (isHighDpi != 0) {
+		if (Screen.dpi > 300) {
 			skin.font = bigFont;
 			skin.button.font = bigFont;
 			skin.label.font = bigFont;
