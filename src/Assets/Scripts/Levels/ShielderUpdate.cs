@@ -37,8 +37,8 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
       makeWalk.speed = animTime;
     }
     xRotArmIdle = rightArm.eulerAngles.x;
-    lineRenderer = ((UnityEngine.LineRenderer)(gameObject.GetComponent("LineRenderer")));
-    if ((lineRenderer != null))
+    lineRenderer = (UnityEngine.LineRenderer)gameObject.GetComponent("LineRenderer");
+    if (lineRenderer != null)
     {
       fullHealth = health;
     }
@@ -50,26 +50,26 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   }
   public virtual void Update()
   {
-    if ((player != null))
+    if (player != null)
     {
-      if ((attackMode == 0))
+      if (attackMode == 0)
       {
-        if ((!isRotating))
+        if (!isRotating)
         {
-          if ((player.position.z < body.position.z))
+          if (player.position.z < body.position.z)
           {
-            if ((UnityEngine.Mathf.Abs((body.eulerAngles.y - 90)) > 1))
+            if (UnityEngine.Mathf.Abs(body.eulerAngles.y - 90) > 1)
             {
               isRotating = true;
             }
           }
-          else if ((UnityEngine.Mathf.Abs((body.eulerAngles.y - 270)) > 1))
+          else if (UnityEngine.Mathf.Abs(body.eulerAngles.y - 270) > 1)
           {
             isRotating = true;
           }
-          if ((countTime == 0))
+          if (countTime == 0)
           {
-            if (((!isRotating) && ((!AnyIncomingWeapon()) && (UnityEngine.Vector3.Distance(player.position, transform.position) < attackRange))))
+            if (!isRotating && !AnyIncomingWeapon() && UnityEngine.Vector3.Distance(player.position, transform.position) < attackRange)
             {
               attackMode = 1;
             }
@@ -77,7 +77,7 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
           else
           {
             countTime -= UnityEngine.Time.deltaTime;
-            if ((countTime < 0))
+            if (countTime < 0)
             {
               countTime = 0;
             }
@@ -87,12 +87,12 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
         {
           body.animation.Play("walk");
           float yRot = 270;
-          if ((player.position.z < body.position.z))
+          if (player.position.z < body.position.z)
           {
             yRot = 90;
           }
-          body.rotation = UnityEngine.Quaternion.Lerp(body.rotation, UnityEngine.Quaternion.Euler(0, yRot, 0), (rotSpeed * UnityEngine.Time.deltaTime));
-          if ((UnityEngine.Mathf.Abs((yRot - body.eulerAngles.y)) < 5))
+          body.rotation = UnityEngine.Quaternion.Lerp(body.rotation, UnityEngine.Quaternion.Euler(0, yRot, 0), rotSpeed * UnityEngine.Time.deltaTime);
+          if (UnityEngine.Mathf.Abs(yRot - body.eulerAngles.y) < 5)
           {
             body.rotation = UnityEngine.Quaternion.Euler(0, yRot, 0);
             isRotating = false;
@@ -101,16 +101,16 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
           }
         }
       }
-      else if ((attackMode == 1))
+      else if (attackMode == 1)
       {
         body.animation.Play("walk");
         float yRot = 90;
-        if ((player.position.z < body.position.z))
+        if (player.position.z < body.position.z)
         {
           yRot = 270;
         }
-        body.rotation = UnityEngine.Quaternion.Lerp(body.rotation, UnityEngine.Quaternion.Euler(0, yRot, 0), (rotSpeed * UnityEngine.Time.deltaTime));
-        if ((UnityEngine.Mathf.Abs((yRot - body.eulerAngles.y)) < 5))
+        body.rotation = UnityEngine.Quaternion.Lerp(body.rotation, UnityEngine.Quaternion.Euler(0, yRot, 0), rotSpeed * UnityEngine.Time.deltaTime);
+        if (UnityEngine.Mathf.Abs(yRot - body.eulerAngles.y) < 5)
         {
           body.rotation = UnityEngine.Quaternion.Euler(0, yRot, 0);
           attackMode = 2;
@@ -122,41 +122,41 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
           resetLeg();
         }
       }
-      else if ((attackMode == 2))
+      else if (attackMode == 2)
       {
-        if ((countTime == 0))
+        if (countTime == 0)
         {
           int yRot = 0;
           float destX = 0.15f;
-          if ((player.position.z < transform.position.z))
+          if (player.position.z < transform.position.z)
           {
             yRot = 180;
             destX = -0.15f;
           }
-          UnityEngine.Transform lasL = ((UnityEngine.Transform)(UnityEngine.Object.Instantiate(laser, (transform.position + new UnityEngine.Vector3(0, 0.22f, destX)), UnityEngine.Quaternion.Euler(yRot, 0, 0))));
-          BombLaserUpdate laserL = ((BombLaserUpdate)(lasL.GetComponent("BombLaserUpdate")));
+          UnityEngine.Transform lasL = (UnityEngine.Transform)UnityEngine.Object.Instantiate(laser, transform.position + new UnityEngine.Vector3(0, 0.22f, destX), UnityEngine.Quaternion.Euler(yRot, 0, 0));
+          BombLaserUpdate laserL = (BombLaserUpdate)lasL.GetComponent("BombLaserUpdate");
           laserL.isBomb = false;
           laserL.hitDamage = 0.25f;
-          lasL = ((UnityEngine.Transform)(UnityEngine.Object.Instantiate(laser, (transform.position + new UnityEngine.Vector3(0, 0.22f, (0 - destX))), UnityEngine.Quaternion.Euler(yRot, 0, 0))));
-          laserL = ((BombLaserUpdate)(lasL.GetComponent("BombLaserUpdate")));
+          lasL = (UnityEngine.Transform)UnityEngine.Object.Instantiate(laser, transform.position + new UnityEngine.Vector3(0, 0.22f, 0 - destX), UnityEngine.Quaternion.Euler(yRot, 0, 0));
+          laserL = (BombLaserUpdate)lasL.GetComponent("BombLaserUpdate");
           laserL.isBomb = false;
           laserL.hitDamage = 0.25f;
-          lasL = ((UnityEngine.Transform)(UnityEngine.Object.Instantiate(laser, (transform.position + new UnityEngine.Vector3(0, 0.22f, 0)), UnityEngine.Quaternion.Euler(yRot, 0, 0))));
-          laserL = ((BombLaserUpdate)(lasL.GetComponent("BombLaserUpdate")));
+          lasL = (UnityEngine.Transform)UnityEngine.Object.Instantiate(laser, transform.position + new UnityEngine.Vector3(0, 0.22f, 0), UnityEngine.Quaternion.Euler(yRot, 0, 0));
+          laserL = (BombLaserUpdate)lasL.GetComponent("BombLaserUpdate");
           laserL.isBomb = false;
           laserL.hitDamage = 0.25f;
-          lasL = ((UnityEngine.Transform)(UnityEngine.Object.Instantiate(laser, (transform.position + new UnityEngine.Vector3(0, 0.3f, (destX / 2))), UnityEngine.Quaternion.Euler(yRot, 0, 0))));
-          laserL = ((BombLaserUpdate)(lasL.GetComponent("BombLaserUpdate")));
+          lasL = (UnityEngine.Transform)UnityEngine.Object.Instantiate(laser, transform.position + new UnityEngine.Vector3(0, 0.3f, destX / 2), UnityEngine.Quaternion.Euler(yRot, 0, 0));
+          laserL = (BombLaserUpdate)lasL.GetComponent("BombLaserUpdate");
           laserL.isBomb = false;
           laserL.hitDamage = 0.25f;
-          lasL = ((UnityEngine.Transform)(UnityEngine.Object.Instantiate(laser, (transform.position + new UnityEngine.Vector3(0, 0.16f, (0 - (destX / 2)))), UnityEngine.Quaternion.Euler(yRot, 0, 0))));
-          laserL = ((BombLaserUpdate)(lasL.GetComponent("BombLaserUpdate")));
+          lasL = (UnityEngine.Transform)UnityEngine.Object.Instantiate(laser, transform.position + new UnityEngine.Vector3(0, 0.16f, 0 - destX / 2), UnityEngine.Quaternion.Euler(yRot, 0, 0));
+          laserL = (BombLaserUpdate)lasL.GetComponent("BombLaserUpdate");
           laserL.isBomb = false;
           laserL.hitDamage = 0.25f;
           gameObject.GetComponent("LineRenderer");
         }
         countTime += UnityEngine.Time.deltaTime;
-        if ((countTime >= attackingTime))
+        if (countTime >= attackingTime)
         {
           attackMode = 0;
           UnityEngine.Vector3 eulerArm = rightArm.eulerAngles;
@@ -169,10 +169,10 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   }
   public virtual void WeaponInfo(UnityEngine.Transform weapon)
   {
-    UnityEngine.Debug.Log(("Weapon " + weapon.eulerAngles));
-    if ((UnityEngine.Mathf.Abs((body.eulerAngles.y - 90)) < 30))
+    UnityEngine.Debug.Log("Weapon " + weapon.eulerAngles);
+    if (UnityEngine.Mathf.Abs(body.eulerAngles.y - 90) < 30)
     {
-      if ((UnityEngine.Mathf.Abs(weapon.eulerAngles.y) < 1))
+      if (UnityEngine.Mathf.Abs(weapon.eulerAngles.y) < 1)
       {
         isHitShield = true;
       }
@@ -181,9 +181,9 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
         isHitShield = false;
       }
     }
-    else if ((UnityEngine.Mathf.Abs((body.eulerAngles.y - 270)) < 30))
+    else if (UnityEngine.Mathf.Abs(body.eulerAngles.y - 270) < 30)
     {
-      if ((UnityEngine.Mathf.Abs((weapon.eulerAngles.y - 180)) < 1))
+      if (UnityEngine.Mathf.Abs(weapon.eulerAngles.y - 180) < 1)
       {
         isHitShield = true;
       }
@@ -195,20 +195,20 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   }
   public virtual void IsHit(float damage)
   {
-    if ((health > 0))
+    if (health > 0)
     {
-      if ((!isHitShield))
+      if (!isHitShield)
       {
         health -= damage;
         UpdateHealthBar();
       }
-      else if ((countTime < 1))
+      else if (countTime < 1)
       {
         countTime = 1;
       }
-      if ((health <= 0))
+      if (health <= 0)
       {
-        UnityEngine.Object.Instantiate(explosion, (transform.position + new UnityEngine.Vector3(0, 0.2f, 0)), transform.rotation);
+        UnityEngine.Object.Instantiate(explosion, transform.position + new UnityEngine.Vector3(0, 0.2f, 0), transform.rotation);
         UnityEngine.Object.Destroy(gameObject);
         Score.SCORE += score;
       }
@@ -228,28 +228,28 @@ public class ShielderUpdate : UnityEngine.MonoBehaviour
   }
   public virtual void UpdateHealthBar()
   {
-    if ((lineRenderer != null))
+    if (lineRenderer != null)
     {
       StartCoroutine("HitAnimation");
-      float lineLength = ((healthBar * health) / fullHealth);
+      float lineLength = healthBar * health / fullHealth;
       lineRenderer.SetPosition(0, new UnityEngine.Vector3(0, 0.4f, lineLength));
-      lineRenderer.SetPosition(1, new UnityEngine.Vector3(0, 0.4f, (0 - lineLength)));
+      lineRenderer.SetPosition(1, new UnityEngine.Vector3(0, 0.4f, 0 - lineLength));
     }
   }
   public virtual bool AnyIncomingWeapon()
   {
     {
-      UnityEngine.Collider[] colliders = UnityEngine.Physics.OverlapSphere(transform.position, (attackRange + 1));
-      for (int i = 0;(i < colliders.Length);++i)
+      UnityEngine.Collider[] colliders = UnityEngine.Physics.OverlapSphere(transform.position, attackRange + 1);
+      for (int i = 0; i < colliders.Length; ++i)
       {
         UnityEngine.Collider col = colliders[i];
-        if ((col.tag == "Weapon"))
+        if (col.tag == "Weapon")
         {
           float dist = UnityEngine.Vector3.Distance(transform.position, col.transform.position);
-          UnityEngine.Vector3 iwPos = (col.transform.position + (dist * col.transform.forward));
-          if ((iwPos.y > (transform.position.y - 0.1f)))
+          UnityEngine.Vector3 iwPos = col.transform.position + dist * col.transform.forward;
+          if (iwPos.y > (transform.position.y - 0.1f))
           {
-            if ((iwPos.y < (transform.position.y + 0.45f)))
+            if (iwPos.y < (transform.position.y + 0.45f))
             {
               UnityEngine.Debug.Log("There is a weapon");
               return true;
