@@ -11,7 +11,7 @@ public class PortalLevel : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter (Collider otherObject) {
 		if(!gone && otherObject.tag == "Player") {
-			GameObject.Destroy((otherObject.gameObject));
+			GameObject.Destroy(otherObject.gameObject);
 			StartCoroutine(DismissPortal());
 		}
 	}

@@ -27,7 +27,7 @@ public class PortalTutorial2 : MonoBehaviour {
 	public virtual IEnumerator OnTriggerEnter (Collider otherObject) {
 		if(!gone && otherObject.tag == "Player") {
 			if(Score.SCORE >= 10) {
-				GameObject.Destroy((otherObject.gameObject));
+				GameObject.Destroy(otherObject.gameObject);
 				StartCoroutine(DismissPortal());
 			}else{
 				info.guiText.enabled = true;

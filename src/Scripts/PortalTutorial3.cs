@@ -18,7 +18,7 @@ public class PortalTutorial3 : MonoBehaviour {
 	
 	public virtual void OnTriggerEnter (Collider otherObject) {
 		if(!gone && otherObject.tag == "Player") {
-			GameObject.Destroy((otherObject.gameObject));
+			GameObject.Destroy(otherObject.gameObject);
 			StartCoroutine(DismissPortal());
 		}
 	}

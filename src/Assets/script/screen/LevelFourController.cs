@@ -115,7 +115,7 @@ public class LevelFourController : UnityEngine.MonoBehaviour {
                 angles = this.cannon2Body.localEulerAngles;
                 angles.x += this.cannon2RotSpeed * Time.deltaTime;
                 this.cannon2Body.localEulerAngles = angles;
-                Debug.Log((("max: " + this.cannon2AngleMax) + ", cur: ") + this.cannon2Body.localEulerAngles.x);
+                Debug.Log("max: " + this.cannon2AngleMax + ", cur: " + this.cannon2Body.localEulerAngles.x);
                 if (!(this.cannon2Body.localEulerAngles.x <= this.cannon2AngleMax)) {
                     this.cannon2IncAngle = false;
                 }
@@ -123,7 +123,7 @@ public class LevelFourController : UnityEngine.MonoBehaviour {
                 angles = this.cannon2Body.localEulerAngles;
                 angles.x -= this.cannon2RotSpeed * Time.deltaTime;
                 this.cannon2Body.localEulerAngles = angles;
-                Debug.Log((("min: " + this.cannon2AngleMin) + ", cur: ") + this.cannon2Body.localEulerAngles.x);
+                Debug.Log("min: " + this.cannon2AngleMin + ", cur: " + this.cannon2Body.localEulerAngles.x);
                 if (!(this.cannon2Body.localEulerAngles.x >= this.cannon2AngleMin)) {
                     this.cannon2IncAngle = true;
                 }
